@@ -1,4 +1,3 @@
-using Norvetor.Common.Device.GEEVTPS;
 using Norvetor.Common.LoggerUtility;
 
 namespace Norvetor.Common.Device {
@@ -65,7 +64,7 @@ namespace Norvetor.Common.Device {
         /// one queued log item.
         /// </summary>
         protected AbstractDeviceConnection() {
-            LoggerFactory.GetLoggerInstance().EnqueueLogItem( "Device connection mechanism initialization started.", LogSeverity.Info, LogLevel.High );
+            Logger.LogInfo( "Device connection mechanism initialization started.", LogCategory.Communication );
         }
 
         #endregion // Protected Constructors

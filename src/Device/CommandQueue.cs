@@ -97,6 +97,16 @@ namespace Norvetor.Common.Device
         }
 
         /// <summary>
+        /// Tells whether commands are still waiting to be sent: the send timer runs until the tick
+        /// that sends the last one.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal bool HasPendingCommands()
+        {
+            return this.sendCommandTimer.Enabled;
+        }
+
+        /// <summary>
         /// Clears all commands from the command queue.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -59,4 +59,9 @@ namespace Norvetor.Common.Device
 		internal const string NewPXDRDataAvailable = "NewPXDRDataAvailable";
 		internal const string NewGPSModuleDataAvailable = "NewGPSModuleDataAvailable";
 	}
+
+	internal static class DataProviderConstants
+	{
+		internal const string DATA_PROVIDER_MODE_CHANGED = "DataProviderModeChanged";
+	}
 }

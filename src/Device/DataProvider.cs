@@ -9,7 +9,7 @@ using Norvetor.Common.Utilities;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using AssemblyInfo = Norvetor.Common.Utilities.AssemblyInfo;
+using AssemblyInfo = Norvetor.Common.AssemblyInfo;
 
 namespace Norvetor.Common.Device
 {
@@ -252,7 +252,7 @@ namespace Norvetor.Common.Device
         {
             ConnectionEventArgs args = (ConnectionEventArgs)e;
 
-            if (ConnectionManager.CONNECTED_MESSAGE.Equals(args.Message))
+            if (ConnectionChangeEvents.DeviceConnected.Equals(args.Message))
             {
                 // Get device type after a connection
                 Task.Factory.StartNew(() =>
@@ -432,9 +432,9 @@ namespace Norvetor.Common.Device
             pcal.PressureOffset = pressure;
             pcal.PressureOffsetString = (pressure / 10).ToString("#0.0") + " hPa";
 
-            // The mount-forwarding flags are read only for device types ordered after MeteoAndGPS
+            // The mount-forwarding flags are read only for device types ordered after MGBox
             // in the enum. This depends on the declaration order of DeviceType.
-            if (connectedDeviceType > DeviceType.MeteoAndGPS)
+            if (connectedDeviceType > DeviceType.MGBox)
             {
                 pcal.SendGPSToMount = source.GetSendGPSToMount();
                 pcal.SendMeteoToMount = source.GetSendMeteoToMount();
@@ -495,22 +495,22 @@ namespace Norvetor.Common.Device
             // Message types not listed here are ignored.
             switch(args.Message)
             {
-                case NMEAConstants.PXDR_MESSAGE_TYPE:
+                case DataChangeEvents.NewPXDRDataAvailable:
                     CreatePXDREvent(args.Source);
                     break;
-                case NMEAConstants.GPGGA_MESSAGE_TYPE:
+                case DataChangeEvents.NewGPGGADataAvailable:
                     CreateGPGGAEvent(args.Source);
                     break;
-                case NMEAConstants.GPGSA_MESSAGE_TYPE:
+                case DataChangeEvents.NewGPGSADataAvailable:
                     CreateGPGSAEvent(args.Source);
                     break;
-                case NMEAConstants.GPGSV_MESSAGE_TYPE:
+                case DataChangeEvents.NewGPGSVDataAvailable:
                     CreateGPGSVEvent(args.Source);
                     break;
-                case NMEAConstants.GPSSTAT_MESSAGE_TYPE:
+                case DataChangeEvents.NewGPSDataAvailable:
                     CreateGPSModuleEvent(args.Source);
                     break;
-                case NMEAConstants.PXDRCAL:
+                case DataChangeEvents.NewPCALDataAvailable:
                     CreatePCALEvent(args.Source);
                     break;
             }

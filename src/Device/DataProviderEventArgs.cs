@@ -20,44 +20,44 @@ namespace Norvetor.Common.Device
         internal DataProviderEventArgs(PXDRDto dto)
         {
             PXDRData = dto;
-            // Message is always set to an empty string, never null, whichever payload is carried.
-            Message = "";
+            // Message names the payload carried, as one of the DataProviderChangeEvents constants.
+            Message = DataProviderChangeEvents.NewPXDRDataAvailable;
         }
 
         internal DataProviderEventArgs(PCALDto dto)
         {
             PCALData = dto;
-            Message = "";
+            Message = DataProviderChangeEvents.NewPCALDataAvailable;
         }
 
         internal DataProviderEventArgs(GPGGADto dto)
         {
             GPGGAData = dto;
-            Message = "";
+            Message = DataProviderChangeEvents.NewGGADataAvailable;
         }
 
         internal DataProviderEventArgs(GPGSADto dto)
         {
             GPGSAData = dto;
-            Message = "";
+            Message = DataProviderChangeEvents.NewGSADataAvailable;
         }
 
         internal DataProviderEventArgs(FirmwareInformation data)
         {
             FirmwareData = data;
-            Message = "";
+            Message = DataProviderChangeEvents.NewFirmwareDataAvailable;
         }
 
         internal DataProviderEventArgs(GPGSVDto dto)
         {
             GPGSVData = dto;
-            Message = "";
+            Message = DataProviderChangeEvents.NewGSVDataAvailable;
         }
 
         internal DataProviderEventArgs(GPSModuleDataDto dto)
         {
             GPSModuleData = dto;
-            Message = "";
+            Message = DataProviderChangeEvents.NewGPSModuleDataAvailable;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 
-using Norvetor.Common.Device.GEEVTPS;
 
 namespace Norvetor.Common.Device {
     internal class FirmwareInformation {

@@ -248,11 +248,11 @@ namespace Norvetor.Common.LoggerUtility
       // UI thread because the checkbox can change between this call and the queued insert.
       if (context.args.Item.Severity == LogSeverity.Debug && !this.cbDebug.Checked)
         return;
-      if ("addbatch".Equals(context.args.Message))
+      if (LogChangeEvents.LogNewEntry.Equals(context.args.Message))
       {
         this.lbLog.BeginInvoke(new MethodInvoker(context.InsertItem));
       }
-      else if ("replaceline".Equals(context.args.Message))
+      else if (LogChangeEvents.LogModified.Equals(context.args.Message))
       {
         this.lbLog.BeginInvoke(new MethodInvoker(context.ReplaceItem));
       }

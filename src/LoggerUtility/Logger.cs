@@ -587,7 +587,7 @@ namespace Norvetor.Common.LoggerUtility
 
             // Raise the event notifying of a new log entry.
 
-            this.RaiseLogEvent(new LogEventArgs("Info_LogEntryCreated", newItem));
+            this.RaiseLogEvent(new LogEventArgs(LogChangeEvents.LogNewEntry, newItem));
 
 
 
@@ -686,7 +686,7 @@ namespace Norvetor.Common.LoggerUtility
 
                 // Notify listeners.
 
-                RaiseLogEvent(new LogEventArgs("Info_LastLogLIneModified", lastLine, 0));
+                RaiseLogEvent(new LogEventArgs(LogChangeEvents.LogModified, lastLine));
             }
         }
 

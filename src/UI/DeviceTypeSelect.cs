@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Norvetor.Common.Device;
+using Norvetor.Common.Properties;
 using Norvetor.Common.Utilities;
 
 namespace Norvetor.Common.UI

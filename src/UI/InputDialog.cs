@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
+using Norvetor.MGBox;
 
 namespace Norvetor.Common.UI
 {

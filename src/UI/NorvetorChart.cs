@@ -14,11 +14,17 @@ namespace Norvetor.Common.UI {
     class NorvetorChart : System.Windows.Forms.DataVisualization.Charting.Chart {
 
         #region Member Variables
-        private int[] indexNumbers;
+        /// <summary>
+        /// The x-axis label interval in minutes for each zoom step.
+        /// </summary>
+        private int[] indexNumbers = { 3, 5, 10, 20, 30, 60, 120 };
         private decimal purgeValue;
         private System.Windows.Forms.Label rangeLabel;
         private int zoomIndex;
-        private double[] zoomValues;
+        /// <summary>
+        /// The visible time span in seconds for each zoom step, from 15 minutes to 24 hours.
+        /// </summary>
+        private double[] zoomValues = { 900, 1800, 3600, 7200, 14400, 43200, 86400 };
         #endregion
 
         #region Methods
@@ -138,7 +144,7 @@ namespace Norvetor.Common.UI {
             // Register required events
             //
 
-			SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer( typeof( PXDRDataChangedEvent ), PXDRDataChanged );
+			SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer( typeof( DataProviderEventArgs ), PXDRDataChanged );
 			this.MouseWheel += new MouseEventHandler( this.MouseWheelEvent );
 			this.MouseMove += new MouseEventHandler( this.MouseMoveEvent );
 		}
@@ -271,7 +277,7 @@ namespace Norvetor.Common.UI {
 			series.Name = (string)properties.Name;
 			series.BorderWidth = 2;
 			// Looks up the area by name, so SetupChartArea must run before this.
-			series.ChartArea = this.ChartAreas[(string)ChartProperties.ChartArea.Name].Name;
+			series.ChartArea = this.ChartAreas[(string)ChartProperties.ChartAreaName].Name;
 			series.ChartType = SeriesChartType.Line;
 			series.Legend = (string)properties.LegendName;
 			series.YAxisType = properties.AxisType;
@@ -376,9 +382,9 @@ namespace Norvetor.Common.UI {
 
 			PXDRDto data = (PXDRDto)((DataProviderEventArgs)e).PXDRData;
 
-            // Only the outside-humidity message drives the chart; every other PXDR message is
+            // Only the PXDR reading message drives the chart; every other provider message is
             // dropped after the cast, so the cast runs even for messages that are ignored.
-            if(!"Humidity: HE_OUTSIDE".Equals(((DataProviderEventArgs)e).Message)) {
+            if(!DataProviderChangeEvents.NewPXDRDataAvailable.Equals(((DataProviderEventArgs)e).Message)) {
                 return;
             }
 
@@ -450,14 +456,14 @@ namespace Norvetor.Common.UI {
             } else {
 
                 System.DateTime maxTime = DateTime.Now.AddSeconds(ChartProperties.ChartRightBuffer);
-                this.ChartAreas[(string)ChartProperties.ChartArea.Name].AxisX.Maximum = maxTime.ToOADate();
+                this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Maximum = maxTime.ToOADate();
 
                 // The left edge is now minus the current zoom span in seconds, and the right edge
                 // is now plus ChartRightBuffer seconds, so the window trails the clock.
                 System.DateTime minTime = DateTime.Now.AddSeconds(-this.zoomValues[zoomIndex]);
-                this.ChartAreas[(string)ChartProperties.ChartArea.Name].AxisX.Minimum = minTime.ToOADate();
+                this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Minimum = minTime.ToOADate();
 
-                this.ChartAreas[(string)ChartProperties.ChartArea.Name].RecalculateAxesScale();
+                this.ChartAreas[(string)ChartProperties.ChartAreaName].RecalculateAxesScale();
             }
         }
 
@@ -465,9 +471,9 @@ namespace Norvetor.Common.UI {
 
             // indexNumbers and zoomValues are read at the same zoomIndex, so both arrays must have
             // the same length.
-            this.ChartAreas[(string)ChartProperties.ChartArea.Name].AxisX.Interval = this.indexNumbers[zoomIndex];
+            this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Interval = this.indexNumbers[zoomIndex];
             this.SetChartXAxisMaximumMinimum();
-            this.ChartAreas[(string)ChartProperties.ChartArea.Name].RecalculateAxesScale();
+            this.ChartAreas[(string)ChartProperties.ChartAreaName].RecalculateAxesScale();
             this.Update();
             this.SetChartRangeLabel();
         }
@@ -477,7 +483,7 @@ namespace Norvetor.Common.UI {
         /// </summary>
 		private void SetupChartArea() {
 			var ca = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
-			ca.Name = (string)ChartProperties.ChartArea.Name;
+			ca.Name = (string)ChartProperties.ChartAreaName;
 			ca.Position.X = 1f;
 			ca.Position.Y = 1f;
 			ca.Position.Width = 98f;

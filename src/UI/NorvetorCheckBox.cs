@@ -1,5 +1,4 @@
 using Norvetor.Common.Device;
-using Norvetor.Common.Device.Concrete;
 using Norvetor.Common.Device.Serial;
 using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
@@ -37,8 +36,8 @@ namespace Norvetor.Common.UI
         /// </summary>
         public void Init()
         {
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(ConnectionOpenedEvent), ConnectionChanged);
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataReceivedEvent), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(ConnectionEventArgs), ConnectionChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
             SetText(label);
             SetEnabledStatus(NorvetorCheckBox.IsDataProviderConnected(SingletonFactory<DataProvider>.GetInstance()));
             Add_CheckedChanged(this, new EventHandler(CheckedStateChanged));
@@ -49,8 +48,8 @@ namespace Norvetor.Common.UI
         /// </summary>
         public void Cleanup()
         {
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionOpenedEvent), ConnectionChanged);
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataReceivedEvent), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionEventArgs), ConnectionChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
         }
         #endregion
 
@@ -91,8 +90,8 @@ namespace Norvetor.Common.UI
         {
             bool status = false;
             ConnectionEventArgs cea = (ConnectionEventArgs)e;
-            // Any message other than OsCommText._ disables the box.
-            if (NorvetorCheckBox.StringsEquals(OsCommText._, NorvetorCheckBox.Get_ConnectionChanged(cea)))
+            // Any message other than ConnectionChangeEvents.DeviceConnected disables the box.
+            if (NorvetorCheckBox.StringsEquals(ConnectionChangeEvents.DeviceConnected, NorvetorCheckBox.Get_ConnectionChanged(cea)))
             {
                 status = true;
             }
@@ -109,9 +108,9 @@ namespace Norvetor.Common.UI
             DateTime deadTime = DateTime.MinValue;
 
             dpea = (DataProviderEventArgs)e;
-            // Only messages equal to OsCommText.EOT trigger a refresh; any other message is
-            // ignored.
-            if (StringsEquals(OsCommText.EOT, Get_DataChanged(dpea)))
+            // Only messages equal to DataProviderChangeEvents.NewPCALDataAvailable trigger a refresh;
+            // any other message is ignored.
+            if (StringsEquals(DataProviderChangeEvents.NewPCALDataAvailable, Get_DataChanged(dpea)))
             {
                 if (deadTime.Equals(lastClick))
                 {

@@ -5,6 +5,7 @@ using Norvetor.Common.Device;
 using Norvetor.Common.Device.DeviceCommands;
 using Norvetor.Common.Factories;
 using Norvetor.Common.LoggerUtility;
+using Norvetor.Common.Properties;
 using Norvetor.Common.Utilities;
 
 namespace Norvetor.Common.UI
@@ -17,7 +18,12 @@ namespace Norvetor.Common.UI
     {
         internal DeviceCommand DeviceCommand { get; set; }
         internal OffsetType OffsetType { get; set; }
-        
+
+        internal OffsetLabel()
+        {
+            this.MouseDoubleClick += EnterOffsetValue;
+        }
+
         #region Methods
 
         static string GetDescription(object command)

@@ -35,7 +35,7 @@ namespace Norvetor.Common.Update
                 new Thread(() =>
                 {
                     CompareVersions();
-                    EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs("LOG_update_on_close"));
+                    EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs(UpdaterChangeEvents.UpdateCheckComplete));
                 }).Start();
             }
             catch
@@ -81,7 +81,7 @@ namespace Norvetor.Common.Update
 
         private void CompareVersions()
         {
-            string remoteVersionRaw = GetUpdateInfo(AppUpdaterProperties.VersionUrl);
+            string remoteVersionRaw = GetUpdateInfo(AppUpdaterProperties.AppVersionInfo);
 
             if (string.IsNullOrWhiteSpace(remoteVersionRaw))
             {
@@ -101,7 +101,7 @@ namespace Norvetor.Common.Update
             LogInfo("LOG_update_no_new_version" + availableRemoteVersion);
 
             var dialogResult = new AutoUpdaterDialog(currentVersion.ToString(),
-                availableRemoteVersion.ToString(), GetChangelog(AppUpdaterProperties.ChangelogUrl)).ShowDialog();
+                availableRemoteVersion.ToString(), GetChangelog(AppUpdaterProperties.AppChangelogURL)).ShowDialog();
 
             if (dialogResult == DialogResult.Yes)
             {
@@ -162,14 +162,14 @@ namespace Norvetor.Common.Update
                 return;
             }
 
-            EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs("LOG_update_file_corrupted", path));
+            EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs(UpdaterChangeEvents.Complete, path));
         }
 
         private void DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             bytesReceived = double.Parse(e.BytesReceived.ToString());
             totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
-            EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs("LOG_update_download_percent", GetDownloadPercentage()));
+            EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs(UpdaterChangeEvents.Changed, GetDownloadPercentage()));
         }
 
         private string ExtractFile(string path)
@@ -271,7 +271,7 @@ namespace Norvetor.Common.Update
 
         private void StartApplicationUpdate()
         {
-            downloadInformation = new UpdaterDownloadInformation(AppUpdaterProperties.DownloadUrl, AppUpdaterProperties.CheckMD5Url, AppUpdaterProperties.DownloadFileName);
+            downloadInformation = new UpdaterDownloadInformation(AppUpdaterProperties.AppDownloadURL, AppUpdaterProperties.AppDownloadMD5Hash, AppUpdaterProperties.DownloadFileName);
             DownloadFile();
         }
 

@@ -25,7 +25,7 @@ namespace Norvetor.Common.Utilities
         /// Falls back to the member name when no Description attribute is present, so the result is
         /// never null for a defined member.
         /// </summary>
-        internal static string GetDescriptionFromEnum(Enum value)
+        internal static string GetDescriptionFromEnum(this Enum value)
         {
             DescriptionAttribute[] attributes = null;
             attributes = (DescriptionAttribute[])value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false);

@@ -37,12 +37,12 @@ namespace Norvetor.Common.Utilities
         internal void StartWriting(string location)
         {
             exportLocation = location;
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProvider), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
         }
 
         internal void StopWriting()
         {
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProvider), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
         }
 
         protected void WriteLogEntry(string message)
@@ -79,7 +79,7 @@ namespace Norvetor.Common.Utilities
             var eventArgs = (DataProviderEventArgs)e;
 
             // Only PXDR messages are passed on; every other message type is ignored.
-            if (MonitorType.PXDR.ToString().Equals(eventArgs.Message))
+            if (DataProviderChangeEvents.NewPXDRDataAvailable.Equals(eventArgs.Message))
             {
                 CreateData(eventArgs.PXDRData);
             }

@@ -51,7 +51,7 @@ namespace Norvetor.Common.Utilities
         public void SubscribeToEvents()
         {
             // Every DataProviderEventArgs event reaches PXDRDataChanged, which acts only on the
-            // PXDR_DATA_RECEIVED message.
+            // NewPXDRDataAvailable message.
             SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProviderEventArgs), PXDRDataChanged);
         }
 
@@ -95,7 +95,7 @@ namespace Norvetor.Common.Utilities
 
                 stdi = ((DataProviderEventArgs)e).PXDRData;
 
-                if ("PXDR_DATA_RECEIVED".Equals(((DataProviderEventArgs)e).Message))
+                if (DataProviderChangeEvents.NewPXDRDataAvailable.Equals(((DataProviderEventArgs)e).Message))
                 {
                     string acr = DateTime.Now.ToString("'.'fff");
 

@@ -53,6 +53,17 @@ namespace Norvetor.Common.Device.ASCOM
         #endregion Fields
 
         #region Constructors
+        /// <summary>
+        /// Creates the driver found by AscomUtility and the one-second timer that connects to it
+        /// and starts polling.
+        /// </summary>
+        internal AscomConnector()
+        {
+            sensorData = new Dictionary<string, string>();
+            secondTimer = new System.Timers.Timer(1000);
+            secondTimer.Elapsed += SecondTimer;
+            ascomDriver = new AscomCOM(AscomUtility.GetFoundDriverName());
+        }
         #endregion Constructors
 
         #region Methods

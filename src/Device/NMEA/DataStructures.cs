@@ -11,6 +11,28 @@ namespace Norvetor.Common.Device.NMEA
 	}
 
 	/// <summary>
+	/// Sentence prefixes and start-up texts that NMEAProcessor routes on. GGA, GSA and GSV are
+	/// matched after the talker prefix, the others from the '$'.
+	/// </summary>
+	internal static class NMEA
+	{
+		internal const string QueueGGA = "GGA";
+		internal const string QueueGSA = "GSA";
+		internal const string QueueGSV = "GSV";
+		internal const string QueuePXDR = "$PXDR";
+		internal const string QueuePCAL = "$PCAL";
+		internal const string QueueGPS = "$GPS";
+		internal const string QueueSEND_GPS = "$SEND_GPS";
+		internal const string QueueGMS = "$GMS";
+		internal const string QueueALLEXT = "$ALLEXT";
+		/// <summary>
+		/// Found in the box's start-up sentence, which ends with " - " and the DeviceType name.
+		/// </summary>
+		internal const string DeviceStartUp = "Device start up";
+		internal const string MeteoStartUp = "Meteo start up";
+	}
+
+	/// <summary>
 	/// Values are zero-based field indexes after splitting a sentence on commas; index 0 is the
 	/// sentence header.
 	/// </summary>

@@ -10,6 +10,15 @@ namespace Norvetor.Common.Device.NMEA
     /// </summary>
     internal class GGA : AbstractTicketData
     {
+        #region Constructors
+
+        internal GGA()
+        {
+            eventMessage = DataChangeEvents.NewGPGGADataAvailable;
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>

@@ -9,6 +9,11 @@ namespace Norvetor.Common.Device.NMEA
     /// </summary>
     internal class GPS : AbstractTicketData
     {
+        internal GPS()
+        {
+            eventMessage = DataChangeEvents.NewGPSDataAvailable;
+        }
+
         public override int GetCurrentGPSMode()
         {
             try

@@ -5,6 +5,15 @@ namespace Norvetor.Common.Device.NMEA
     /// </summary>
     internal class GSA : AbstractTicketData
     {
+        #region Constructors
+
+        internal GSA()
+        {
+            eventMessage = DataChangeEvents.NewGPGSADataAvailable;
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>

@@ -16,9 +16,14 @@ namespace Norvetor.Common.Device.NMEA
         private int messageNumber;
 
         // For each ticket data instance, we have these thread safety items.
-        private int MAX_SATELLITES_PER_MESSAGE;
-        private List<GSVSatellite> satelliteList;
-        private object lockObject;
+        private int MAX_SATELLITES_PER_MESSAGE = 4;
+        private List<GSVSatellite> satelliteList = new List<GSVSatellite>();
+        private object lockObject = new object();
+
+        internal GSV()
+        {
+            eventMessage = DataChangeEvents.NewGPGSVDataAvailable;
+        }
 
         internal override void ProcessData(string data)
         {

@@ -1,32 +1,74 @@
-namespace Norvetor.Common.Device.NMEA {
+namespace Norvetor.Common.Device.NMEA
+{
     /// <summary>
-    /// One satellite entry from an NMEA GSV sentence.
+    /// Holds one satellite's fields exactly as read from the data line, as unparsed strings; an
+    /// empty field stays empty rather than becoming zero.
     /// </summary>
-    public class GSVSatellite {
-
-        #region Public Constructors
-        public GSVSatellite() {
+    internal class GSVSatellite
+    {
+        private string azimuth;
+        private string elevation;
+        private string id;
+        private string snr;
+        
+        public string Azimuth
+        {
+            get
+            {
+                return azimuth;
+            }
+            set
+            {
+                azimuth = value;
+            }
         }
-
+        
+        public string Elevation
+        {
+            get
+            {
+                return elevation;
+            }
+            set
+            {
+                elevation = value;
+            }
+        }
+        
+        public string ID
+        {
+            get
+            {
+                return id;
+            }
+            set
+            {
+                id = value;
+            }
+        }
+        
+        public string SNR
+        {
+            get
+            {
+                return snr;
+            }
+            set
+            {
+                snr = value;
+            }
+        }
+        
         /// <summary>
-        /// Values are stored as given, without any range checks on elevation, azimuth or SR.
+        /// The first parameter is stored as ID, and the order differs from the property order:
+        /// number, elevation, azimuth, SNR.
         /// </summary>
-        public GSVSatellite(int satelliteID, int elevation, int azimuth, int sr) {
-            SatelliteID = satelliteID;
-            Elevation   = elevation;
-            Azimuth     = azimuth;
-            SR          = sr;
+        public GSVSatellite(string number, string elevation, string azimuth, string snr)
+        {
+            ID = number;
+            Elevation = elevation;
+            Azimuth = azimuth;
+            SNR = snr;
         }
-
-        #endregion // Public Constructors
-
-        #region Public Properties
-
-        public int Azimuth      { get; set; }
-        public int Elevation    { get; set; }
-        public int SatelliteID  { get; set; }
-        public int SR           { get; set; }
-
-        #endregion // Public Properties
     }
 }

@@ -8,6 +8,15 @@ namespace Norvetor.Common.Device.NMEA
     /// </summary>
     internal class PCAL : AbstractTicketData
     {
+        #region Constructors
+
+        internal PCAL()
+        {
+            eventMessage = DataChangeEvents.NewPCALDataAvailable;
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>

@@ -9,6 +9,15 @@ namespace Norvetor.Common.Device.NMEA
     /// </summary>
     internal class PXDR : AbstractTicketData
     {
+        #region Constructors
+
+        internal PXDR()
+        {
+            eventMessage = DataChangeEvents.NewPXDRDataAvailable;
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>

@@ -27,6 +27,21 @@ namespace Norvetor.Common.Device.Serial
 
 		#endregion
 
+		#region Constructors
+
+		/// <summary>
+		/// The search timer's interval is longer than a search task's one-second read, so a tick
+		/// does not start a task on a port that is still being read.
+		/// </summary>
+		internal SerialPortConnector()
+		{
+			findDeviceTasks = new List<SerialSearchTask>();
+			searchDeviceTimer = new Timer(3000);
+			searchDeviceTimer.Elapsed += SearchDevice;
+		}
+
+		#endregion
+
 		#region Methods
 
 		public void Dispose()

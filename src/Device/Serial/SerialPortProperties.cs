@@ -9,6 +9,18 @@ namespace Norvetor.Common.Device.Serial
 	}
 
 	/// <summary>
+	/// Texts the serial connector uses for its search port, its connection events and its log.
+	/// </summary>
+	internal static class StringConstants
+	{
+		internal const string USB_SEARCH = SerialPortProperties.AutoDetectName;
+		internal const string CONNECTED = ConnectionChangeEvents.DeviceConnected;
+		internal const string DISCONNECTED = ConnectionChangeEvents.DeviceDisconnected;
+		internal const string CONNECTION_MODE = "Connection mode: ";
+		internal const string SEARCH_PORT = ", search port: ";
+	}
+
+	/// <summary>
 	/// Default serial settings are 38400 baud, 8 data bits, no parity, one stop bit and no
 	/// handshake; per-model baud rates come from DeviceType.
 	/// </summary>

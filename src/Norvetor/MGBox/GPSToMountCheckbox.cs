@@ -13,7 +13,7 @@ namespace Norvetor.MGBox
         public GPSToMountCheckbox()
           : base()
         {
-            label = MGBoxForm.GetString(2972);
+            label = (string)MGBoxConstants.GetString(2972);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Norvetor.MGBox
 {
-    class MGBoxCommands : CommonCommands
+    partial class MGBoxCommands : CommonCommands
     {
         /// <summary>
         /// Each field is created once by the static constructor and shared by every instance; none

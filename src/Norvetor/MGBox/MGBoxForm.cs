@@ -14,7 +14,6 @@ using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
 using Norvetor.Common.LoggerUtility;
 using Norvetor.Common.UI;
-using Norvetor.Common.UI.Extensions;
 using Norvetor.Common.Utilities;
 using Norvetor.MGBox.AppUpdate;
 using Norvetor.MGBox.Calibration;
@@ -309,14 +308,14 @@ namespace Norvetor.MGBox
 
             // The connection state is told apart only by comparing the message text with the
             // connected constant. Any other message is handled as a disconnect.
-            if (MGBoxConstants.DeviceConnected.Equals(data.Message))
+            if (ConnectionChangeEvents.DeviceConnected.Equals(data.Message))
             {
                 this.SetLabelText(this.lConnectionState, MGBoxConstants.DeviceConnected);
                 this.SetLabelText(this.lConnectionDetails, data.PortName);
 
                 // The firmware update check runs only for port connections, and it runs off the UI
                 // thread.
-                if (SingletonFactory<DataProvider>.GetInstance().GetConnectionMode() == ConnectionMode.Port)
+                if (SingletonFactory<DataProvider>.GetInstance().GetConnectionMode() == ConnectionMode.Serial)
                 {
                     // This task is fire-and-forget, so its result is not awaited here.
                     Task.Factory.StartNew(() => new FirmwareUpdateChecker().CheckForUpdate());
@@ -338,19 +337,19 @@ namespace Norvetor.MGBox
             // dropped.
             switch (data.Message)
             {
-                case MGBoxConstants.GPGGAData:
+                case DataProviderChangeEvents.NewGGADataAvailable:
                     this.UpdateGPGGAData(data);
                     break;
 
-                case MGBoxConstants.GPGSAData:
+                case DataProviderChangeEvents.NewGSADataAvailable:
                     this.UpdateGPGSAData(data);
                     break;
 
-                case MGBoxConstants.PCALData:
+                case DataProviderChangeEvents.NewPCALDataAvailable:
                     this.UpdatePCALData(data);
                     break;
 
-                case MGBoxConstants.PXDRData:
+                case DataProviderChangeEvents.NewPXDRDataAvailable:
                     this.UpdatePXDRData(data);
                     break;
 
@@ -367,7 +366,7 @@ namespace Norvetor.MGBox
         /// <summary>DeviceDisconnected the device disconnected.</summary>
         private void DeviceDisconnected()
         {
-            // The pulse button stays hidden until a device-type event reports PPSX or later.
+            // The pulse button stays hidden until a device-type event reports MGPBox or later.
             this.dataLabels.ForEach(l => this.SetLabelText(l, MGBoxConstants.NotAvailable));
 
             this.SetLabelText(this.lConnectionState, MGBoxConstants.WaitingForDevice);
@@ -378,9 +377,9 @@ namespace Norvetor.MGBox
         /// <summary>DeviceTypeChanged the device type changed.</summary>
         private void DeviceTypeChanged(EventArgs e)
         {
-            // This relies on the DeviceType enum order. Every value declared at or after PPSX
+            // This relies on the DeviceType enum order. Every value declared at or after MGPBox
             // enables the pulse button.
-            if (((DeviceTypeEventArgs)e).Type >= DeviceType.PPSX)
+            if (((DeviceTypeEventArgs)e).Type >= DeviceType.MGPBox)
             {
                 this.SetButtonVisibility(this.btnPulse, true);
             }

@@ -13,7 +13,7 @@ namespace Norvetor.MGBox
         public MeteoToMountCheckbox()
           : base()
         {
-            label = MGBoxForm.GetString(2920);
+            label = (string)MGBoxConstants.GetString(2920);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,6 +11,11 @@ namespace Norvetor.MGBox
     internal static class Program
     {
         /// <summary>
+        /// The program's own text resources.
+        /// </summary>
+        internal static readonly System.Resources.ResourceManager RM = MGBoxText.ResourceManager;
+
+        /// <summary>
         /// Keep only the 9 most recent log files in the LOG folder
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Norvetor.Common;
 using Norvetor.Common.Device;
 using Norvetor.Common.Device.DeviceCommands;
+using Norvetor.Common.Device.NMEA;
 using Norvetor.Common.Device.Serial;
 using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
@@ -60,9 +61,9 @@ namespace Norvetor.MGBox
 
         private void BindWriteBoltwood()
         {
-            // With OnPropertyChanged, toggling the box writes exportBoltwood into the in-memory
+            // With OnPropertyChanged, toggling the box writes writeBoltwoodFile into the in-memory
             // settings at once. It reaches disk only when Save runs on OK.
-            cbWriteBoltwoodFile.DataBindings.Add("Checked", Properties.Settings.Default, "exportBoltwood", false, DataSourceUpdateMode.OnPropertyChanged);
+            cbWriteBoltwoodFile.DataBindings.Add("Checked", Properties.Settings.Default, "writeBoltwoodFile", false, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         private void btnASCOMConfigure_Click(object sender, EventArgs e)
@@ -188,7 +189,7 @@ namespace Norvetor.MGBox
         {
             ConnectionEventArgs args = (ConnectionEventArgs)e;
             // Any message other than PROVIDER_CONNECTED is treated as a disconnect.
-            if (args != null) { if(DataProviderConstants.PROVIDER_CONNECTED.Equals(args.Message)) { DeviceConnected(); } else { DeviceDisconnected(); } }
+            if (args != null) { if(ConnectionChangeEvents.DeviceConnected.Equals(args.Message)) { DeviceConnected(); } else { DeviceDisconnected(); } }
         }
         private void DataChanged(EventArgs e)
         {
@@ -282,9 +283,9 @@ namespace Norvetor.MGBox
 
             // These consumers are called from outside this form and may arrive off the UI thread.
             // That is why the enable and disable helpers marshal through BeginInvoke.
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(ConnectionEventConsumerIdentifier), ConnectionChanged);
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DeviceTypeEventConsumerIdentifier), DeviceTypeChanged);
-            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProviderEventConsumerIdentifier), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(ConnectionEventArgs), ConnectionChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DeviceTypeEventArgs), DeviceTypeChanged);
+            SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
 
             // Events only report changes, so the buttons are set once here from the current
             // connection state.
@@ -338,9 +339,9 @@ namespace Norvetor.MGBox
             // Unregisters every consumer added in Init so the singleton registry stops calling
             // into this dialog after it closes.
             cbDataSource.SelectedIndexChanged -= cbDataSource_SelectedIndexChanged;
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionEventConsumerIdentifier), ConnectionChanged);
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DeviceTypeEventConsumerIdentifier), DeviceTypeChanged);
-            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProviderEventConsumerIdentifier), DataChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionEventArgs), ConnectionChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DeviceTypeEventArgs), DeviceTypeChanged);
+            SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
         }
         private void SetupDialog_Load(object sender, EventArgs e)
         {

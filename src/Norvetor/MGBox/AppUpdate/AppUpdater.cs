@@ -19,7 +19,7 @@ namespace Norvetor.MGBox.AppUpdate
 		{
 			Updater updater = SingletonFactory<Updater>.GetInstance();
 			updater.SetUpdateSource(updateSource);
-			SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(Updater), UpdateEvent);
+			SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(UpdaterEventArgs), UpdateEvent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,10 +50,10 @@ namespace Norvetor.MGBox.AppUpdate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateEvent(EventArgs e)
 		{
-			// The registry is keyed on typeof(Updater), so every event reaching this consumer is
+			// The registry is keyed on typeof(UpdaterEventArgs), so every event reaching this consumer is
 			// expected to be UpdaterEventArgs; any other type would make this cast throw.
 			UpdaterEventArgs args = (UpdaterEventArgs) e;
-			if (Updater.UPDATE_LAUNCHING.Equals(args.Message))
+			if (UpdaterChangeEvents.Complete.Equals(args.Message))
 			{
 				// Waits a second before starting the installer.
 				Thread.Sleep(1000);
@@ -61,10 +61,10 @@ namespace Norvetor.MGBox.AppUpdate
 				// updater reports.
 				LaunchUpdate(Path.Combine(Path.GetTempPath(), args.ExtractedFileName));
 			}
-			else if (Updater.UPDATE_FINISHED.Equals(args.Message))
+			else if (UpdaterChangeEvents.UpdateCheckComplete.Equals(args.Message))
 			{
 				// If all updates are finished, unregister this consumer
-				SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(Updater), UpdateEvent);
+				SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(UpdaterEventArgs), UpdateEvent);
 			}
 		}
 	}
