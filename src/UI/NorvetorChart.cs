@@ -63,6 +63,7 @@ namespace Norvetor.Common.UI {
 			ClearPoints( ChartProperties.Temperature );
 			ClearPoints( ChartProperties.Pressure );
 			ClearPoints( ChartProperties.Dewpoint );
+			ChartProperties.Humidity.ClearDataPoints();
 
             // The placeholder points are added again after clearing, so an empty chart keeps its
             // starting y range.

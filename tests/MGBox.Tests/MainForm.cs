@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Norvetor.Common.Utilities;
+using Norvetor.MGBox;
+using Xunit;
+
+[assembly: AssemblyFixture(typeof(MGBox.Tests.MainForm))]
+
+namespace MGBox.Tests
+{
+    /// <summary>
+    /// Starts the program's main window on its own UI thread, as Program.Main does, before any
+    /// test runs; tests reach its controls by name through that thread.
+    /// </summary>
+    public sealed class MainForm
+    {
+        internal static MGBoxForm Form { get; private set; }
+
+        public MainForm()
+        {
+            FolderInformation.CheckProgramDirectories();
+            var shown = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                Form = new MGBoxForm();
+                Form.Shown += (s, e) => shown.Set();
+                Application.Run(Form);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            shown.Wait();
+        }
+
+        internal static T OnUi<T>(Func<T> read) => (T)Form.Invoke(read);
+
+        internal static void OnUi(Action act) => Form.Invoke(act);
+
+        internal static T Find<T>(string name) where T : Control => OnUi(() => (T)Form.Controls.Find(name, true).Single());
+
+        internal static string Text(string name) => OnUi(() => Find<Control>(name).Text);
+
+        /// <summary>
+        /// Waits for what the UI thread shows to meet the condition; false after five seconds.
+        /// </summary>
+        internal static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                if (OnUi(condition))
+                {
+                    return true;
+                }
+
+                Thread.Sleep(50);
+            }
+
+            return false;
+        }
+    }
+}
