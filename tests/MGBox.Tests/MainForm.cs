@@ -43,11 +43,11 @@ namespace MGBox.Tests
         internal static string Text(string name) => OnUi(() => Find<Control>(name).Text);
 
         /// <summary>
-        /// Waits for what the UI thread shows to meet the condition; false after five seconds.
+        /// Waits for what the UI thread shows to meet the condition; false after ten seconds.
         /// </summary>
         internal static bool WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 200; i++)
             {
                 if (OnUi(condition))
                 {

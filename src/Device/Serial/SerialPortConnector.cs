@@ -203,12 +203,12 @@ namespace Norvetor.Common.Device.Serial
 				// wasConnected records that the port really opened, so a later timer tick can tell
 				// an unplugged device from one never found.
 				wasConnected = devicePort.IsOpen;
-				SingletonFactory<EventRegistry>.GetInstance().CreateEvent(new ConnectionEventArgs(StringConstants.CONNECTED, devicePort.PortName));
-				// Calibration values are requested on every connect, queued before isConnected is
-				// set.
-				SingletonFactory<CommandQueue>.GetInstance().AddCommand(CommonCommands.GetCalibrationValues.GetCommand());
-				// Set last, so IsConnected stays false if Open or anything before this throws.
+				// Set once Open has succeeded and before the event, so the handlers, such as the
+				// device-type request loop, see the device as connected.
 				isConnected = true;
+				SingletonFactory<EventRegistry>.GetInstance().CreateEvent(new ConnectionEventArgs(StringConstants.CONNECTED, devicePort.PortName));
+				// Calibration values are requested on every connect.
+				SingletonFactory<CommandQueue>.GetInstance().AddCommand(CommonCommands.GetCalibrationValues.GetCommand());
 			}
 			catch (Exception e)
 			{
