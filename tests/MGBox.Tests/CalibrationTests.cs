@@ -18,31 +18,26 @@ namespace MGBox.Tests
         private static T Child<T>(Form dialog, string name) where T : Control => MainForm.OnUi(() => (T)dialog.Controls.Find(name, true).Single());
 
         [Fact]
-        public void OffsetEntryReachesTheBoxAndEmptyEntryIsRefused()
+        public void EmptyOffsetIsRefusedAndAnOffsetReachesTheBox()
         {
             using (var box = new Box("MGBox"))
             {
                 box.Connect();
 
+                // An empty entry is refused with a message, and the dialog ends without a command.
                 LiveReadingTests.DoubleClick("lTemperatureOffset");
                 InputDialog dialog = LiveReadingTests.OpenDialog<InputDialog>();
+                MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = string.Empty);
+                MainForm.Form.BeginInvoke(new MethodInvoker(() => Child<Button>(dialog, "btnApply").PerformClick()));
                 Form message = null;
-                try
-                {
-                    MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = string.Empty);
-                    MainForm.Form.BeginInvoke(new MethodInvoker(() => Child<Button>(dialog, "btnApply").PerformClick()));
-                    Assert.True(MainForm.WaitFor(() => (message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == Program.RM.GetString("titleEmptyOffset"))) != null));
-                    MainForm.OnUi(() => message.Close());
-                    message = null;
-                    Assert.True(MainForm.OnUi(() => dialog.Visible));
+                Assert.True(MainForm.WaitFor(() => (message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == Program.RM.GetString("titleEmptyOffset"))) != null));
+                MainForm.OnUi(() => message.Close());
+                Assert.True(MainForm.WaitFor(() => !dialog.Visible));
 
-                    MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = "1.5");
-                    MainForm.OnUi(() => Child<Button>(dialog, "btnApply").PerformClick());
-                }
-                finally
-                {
-                    MainForm.OnUi(() => { message?.Close(); dialog.Close(); });
-                }
+                LiveReadingTests.DoubleClick("lTemperatureOffset");
+                dialog = LiveReadingTests.OpenDialog<InputDialog>();
+                MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = "1.5");
+                MainForm.OnUi(() => Child<Button>(dialog, "btnApply").PerformClick());
 
                 Assert.True(box.Received("@SET_TEMPERATURE_CALIBRATION*15#"));
                 Assert.Equal(0, box.Count("@SET_TEMPERATURE_CALIBRATION*-10000#"));

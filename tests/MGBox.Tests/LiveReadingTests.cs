@@ -32,7 +32,7 @@ namespace MGBox.Tests
         internal static T OpenDialog<T>() where T : Form
         {
             T dialog = null;
-            Assert.True(MainForm.WaitFor(() => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault()) != null));
+            Assert.True(MainForm.WaitFor(() => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null));
             return dialog;
         }
 
