@@ -97,7 +97,7 @@ namespace Norvetor.Common.Utilities
 
                 if (DataProviderChangeEvents.NewPXDRDataAvailable.Equals(((DataProviderEventArgs)e).Message))
                 {
-                    string acr = DateTime.Now.ToString("'.'fff");
+                    string acr = DateTime.Now.ToString("HH:mm:ss'.'fff");
 
                     try
                     {
@@ -105,7 +105,7 @@ namespace Norvetor.Common.Utilities
                         {
                             // Pressure is divided by 100 before writing, e.g. 101325 is written as
                             // 1013.25.
-                            writer.WriteLine(string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", acr, stdi.Temperature, acr, stdi.Pressure / 100.0, acr, stdi.Dewpoint, acr, stdi.Humidity));
+                            writer.WriteLine(string.Format("{0},{1},{2},{3},{4}", acr, stdi.Temperature, stdi.Pressure / 100.0, stdi.Dewpoint, stdi.Humidity));
                         }
                     }
                     catch

@@ -14,24 +14,49 @@ namespace MGBox.Tests
     /// Starts the program's main window on its own UI thread, as Program.Main does, before any
     /// test runs; tests reach its controls by name through that thread.
     /// </summary>
-    public sealed class MainForm
+    public sealed class MainForm : IDisposable
     {
+        private readonly Thread thread;
+
         internal static MGBoxForm Form { get; private set; }
 
         public MainForm()
         {
             FolderInformation.CheckProgramDirectories();
             var shown = new ManualResetEventSlim();
-            var thread = new Thread(() =>
+            Exception failure = null;
+            thread = new Thread(() =>
             {
-                Form = new MGBoxForm();
-                Form.Shown += (s, e) => shown.Set();
-                Application.Run(Form);
+                try
+                {
+                    Form = new MGBoxForm();
+                    Form.Shown += (s, e) => shown.Set();
+                    Application.Run(Form);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                    shown.Set();
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
             shown.Wait();
+            if (failure != null)
+            {
+                throw failure;
+            }
+        }
+
+        /// <summary>
+        /// Ends the UI thread's message loop: Mono cannot end the process while that thread waits
+        /// for X events.
+        /// </summary>
+        public void Dispose()
+        {
+            Form.BeginInvoke(new MethodInvoker(Application.ExitThread));
+            thread.Join(10000);
         }
 
         internal static T OnUi<T>(Func<T> read) => (T)Form.Invoke(read);

@@ -342,6 +342,8 @@ namespace Norvetor.MGBox
             SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionEventArgs), ConnectionChanged);
             SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DeviceTypeEventArgs), DeviceTypeChanged);
             SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(DataProviderEventArgs), DataChanged);
+            cbMeteoToMount.Cleanup();
+            cbGPSToMount.Cleanup();
         }
         private void SetupDialog_Load(object sender, EventArgs e)
         {
@@ -477,6 +479,7 @@ namespace Norvetor.MGBox
             // btnReboot
             // 
             this.btnReboot.BackColor = System.Drawing.SystemColors.Control;
+            this.btnReboot.Enabled = false;
             this.btnReboot.ForeColor = System.Drawing.SystemColors.ControlText;
             this.btnReboot.Location = new System.Drawing.Point(277, 51);
             this.btnReboot.Margin = new System.Windows.Forms.Padding(4);
