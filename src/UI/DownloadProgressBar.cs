@@ -32,6 +32,12 @@ namespace Norvetor.Common.UI
         {
             UpdaterEventArgs args = (UpdaterEventArgs)e;
 
+            // The bar is already gone when the application has closed for the update it launched.
+            if (!IsHandleCreated)
+            {
+                return;
+            }
+
             if (UpdaterChangeEvents.Changed.Equals(args.Message))
             {
                 BeginInvoke(new MethodInvoker(() => pbDownload.Value = args.DownloadPercentage));
