@@ -73,6 +73,14 @@ namespace MGBox.Tests
             new SerialDataReceiver().ProcessData(OpenPort(), null);
         }
 
+        internal int IndexOf(string command)
+        {
+            lock (commands)
+            {
+                return commands.IndexOf(command);
+            }
+        }
+
         internal int Count(string command)
         {
             lock (commands)

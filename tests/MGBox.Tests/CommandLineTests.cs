@@ -1,0 +1,51 @@
+using System.Linq;
+using System.Reflection;
+using Norvetor.Common;
+using Norvetor.Common.Device;
+using Norvetor.Common.Device.Serial;
+using Norvetor.Common.Factories;
+using Norvetor.Common.LoggerUtility;
+using Norvetor.MGBox.CommandLine;
+using Xunit;
+
+namespace MGBox.Tests
+{
+    /// <summary>
+    /// J2 and J17: commands named on the command line, and the ASCOM source without its platform.
+    /// </summary>
+    public class CommandLineTests
+    {
+        [Fact]
+        public void NamedCommandsReachTheBoxInOrderAndAnUnknownNameIsLogged()
+        {
+            using (var box = new Box("MGBox"))
+            {
+                new CommandLineProcessor().ProcessCommandLine(new[] { "MGBox.exe", "Reboot", "Bogus", "SetPressureCalibration=-1.2" });
+
+                Assert.InRange(box.IndexOf("@750#"), 0, box.IndexOf("@SET_PRESSURE_CALIBRATION*-1.2#") - 1);
+                Assert.Contains(SingletonFactory<Logger>.GetInstance().GetAllLogItems(false).ToArray(), i => i.Severity == LogSeverity.Error && i.LogText.EndsWith("Unknown command: Bogus"));
+            }
+        }
+
+        [Fact]
+        public void AscomWithoutItsPlatformFallsBackToSerial()
+        {
+            // Whether ASCOM is allowed rests on the program's name, MGBox; the tests run under theirs.
+            PropertyInfo name = typeof(AssemblyInfo).GetProperty("ApplicationName", BindingFlags.NonPublic | BindingFlags.Static);
+            object testName = name.GetValue(null);
+            name.SetValue(null, "MGBox");
+            try
+            {
+                Box.Provider.Init(DataUnits.Metric, ConnectionMode.Ascom, "NoPort");
+            }
+            finally
+            {
+                name.SetValue(null, testName);
+            }
+
+            Assert.Equal(ConnectionMode.Serial, Box.Provider.GetConnectionMode());
+            Assert.IsType<SerialPortConnector>(typeof(DataProvider).GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box.Provider));
+            Assert.Equal("NoPort", Box.Provider.GetConfiguredConnectionPortName());
+        }
+    }
+}
