@@ -56,7 +56,7 @@ namespace Norvetor.Common.UI {
         }
 
         /// <summary>
-        /// Removes all the DataPoints from the chart series
+        /// Removes all the DataPoints from the chart series, and the humidity list
         /// </summary>
         internal void ClearPoints() {
 

@@ -45,7 +45,7 @@ namespace Norvetor.Common.Utilities
                  "0",
                  "0");
 
-            // With no export location set, the file goes into the user's Personal folder.
+            // With no export location set, the file goes into the program's Boltwood folder.
             string logFileName = GetExportPath();
             Logger.LogDebug("Boltwood Filename " + logFileName, LogCategory.FileWriter);
             WriteToFile(logFileName, formattedString);
@@ -54,7 +54,7 @@ namespace Norvetor.Common.Utilities
         private string GetExportPath()
         {
             return Path.Combine(string.IsNullOrEmpty(exportLocation) ?
-                               Environment.GetFolderPath(Environment.SpecialFolder.Personal) :
+                               FolderInformation.GetBoltwoodFolderPath() :
                                exportLocation,
                                boltwoodFileName);
         }

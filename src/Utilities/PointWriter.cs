@@ -72,8 +72,8 @@ namespace Norvetor.Common.Utilities
         /// <returns></returns>
         private string GetFileFullName()
         {
-            // A null or empty export path falls back to Documents\Vendor\<application name>\Log.
-            var newDirectory = string.IsNullOrEmpty(exportPath) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Vendor", AssemblyInfo.GetApplicationName(), "Log") : exportPath;
+            // A null or empty export path falls back to the program's Export folder.
+            var newDirectory = string.IsNullOrEmpty(exportPath) ? FolderInformation.GetExportFolderPath() : exportPath;
             // The date is part of the name, so a new file, with its own header, begins each day.
             return Path.Combine(newDirectory, "TPHH_Log_for_" + DateTime.Now.ToString("yyyy_MM_dd") + ".csv");
         }

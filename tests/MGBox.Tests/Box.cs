@@ -21,6 +21,7 @@ namespace MGBox.Tests
     {
         private readonly List<string> commands = new List<string>();
         private readonly Process process;
+        private readonly string previousPort = Provider.GetConfiguredConnectionPortName();
 
         internal Box(string type, int number = 91)
         {
@@ -90,7 +91,8 @@ namespace MGBox.Tests
         }
 
         /// <summary>
-        /// Connects the program to this box through its named port, or AutoDetect.
+        /// Connects the program to this box through its named port, or AutoDetect; on disposal the
+        /// program goes back to the port it had before.
         /// </summary>
         internal void Connect(string port = null)
         {
@@ -102,7 +104,7 @@ namespace MGBox.Tests
 
         public void Dispose()
         {
-            Provider.SetConnectionMode(ConnectionMode.Serial, "NoPort");
+            Provider.SetConnectionMode(ConnectionMode.Serial, previousPort);
             process.Kill();
             process.WaitForExit();
             File.Delete(Port);

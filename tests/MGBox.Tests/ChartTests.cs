@@ -7,6 +7,7 @@ using Norvetor.Common.Device;
 using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
 using Norvetor.Common.UI;
+using Norvetor.MGBox.Properties;
 using Xunit;
 
 namespace MGBox.Tests
@@ -81,7 +82,7 @@ namespace MGBox.Tests
             }
             finally
             {
-                MainForm.OnUi(() => Chart.SetAutoPurgeValue(24));
+                MainForm.OnUi(() => Chart.SetAutoPurgeValue(Settings.Default.purgeAfter));
             }
         }
 

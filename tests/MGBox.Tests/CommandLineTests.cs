@@ -33,19 +33,23 @@ namespace MGBox.Tests
             // Whether ASCOM is allowed rests on the program's name, MGBox; the tests run under theirs.
             PropertyInfo name = typeof(AssemblyInfo).GetProperty("ApplicationName", BindingFlags.NonPublic | BindingFlags.Static);
             object testName = name.GetValue(null);
+            DataUnits units = Box.Provider.GetDataUnits();
+            string port = Box.Provider.GetConfiguredConnectionPortName();
             name.SetValue(null, "MGBox");
             try
             {
                 Box.Provider.Init(DataUnits.Metric, ConnectionMode.Ascom, "NoPort");
+
+                Assert.Equal(ConnectionMode.Serial, Box.Provider.GetConnectionMode());
+                Assert.IsType<SerialPortConnector>(typeof(DataProvider).GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box.Provider));
+                Assert.Equal("NoPort", Box.Provider.GetConfiguredConnectionPortName());
             }
             finally
             {
                 name.SetValue(null, testName);
+                Box.Provider.SetDataUnits(units);
+                Box.Provider.SetConnectionMode(ConnectionMode.Serial, port);
             }
-
-            Assert.Equal(ConnectionMode.Serial, Box.Provider.GetConnectionMode());
-            Assert.IsType<SerialPortConnector>(typeof(DataProvider).GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box.Provider));
-            Assert.Equal("NoPort", Box.Provider.GetConfiguredConnectionPortName());
         }
     }
 }

@@ -4,6 +4,8 @@ using System.IO;
 using Norvetor.Common.Device;
 using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
+using Norvetor.Common.Utilities;
+using Norvetor.MGBox.Properties;
 using Norvetor.MGBox.SensorMonitor;
 using Xunit;
 
@@ -22,14 +24,19 @@ namespace MGBox.Tests
         [Fact]
         public void BoltwoodLineHasTheReadingAndTheUnits()
         {
-            MainForm.Form.GetBoltwoodWriter().StartWriting(Folder);
+            var writer = MainForm.Form.GetBoltwoodWriter();
+            writer.StartWriting(Folder);
             try
             {
                 Reading();
             }
             finally
             {
-                MainForm.Form.GetBoltwoodWriter().StopWriting();
+                writer.StopWriting();
+                if (Settings.Default.writeBoltwoodFile)
+                {
+                    writer.StartWriting(Settings.Default.boltwoodExportLocation);
+                }
             }
 
             string line = File.ReadAllText(Path.Combine(Folder, "aux-file.txt"));
@@ -37,33 +44,43 @@ namespace MGBox.Tests
         }
 
         [Fact]
-        public void AutoExportWritesHeaderOnceThenOneLinePerReading()
+        public void AutoExportWritesHeaderOnceThenOneLinePerReadingIntoTheExportFolderByDefault()
         {
-            string file = Path.Combine(Folder, "TPHH_Log_for_" + DateTime.Now.ToString("yyyy_MM_dd") + ".csv");
+            string name = "TPHH_Log_for_" + DateTime.Now.ToString("yyyy_MM_dd") + ".csv";
+            string file = Path.Combine(Folder, name);
+            string exported = Path.Combine(FolderInformation.GetExportFolderPath(), name);
             File.Delete(file);
+            File.Delete(exported);
             var writer = MainForm.Form.GetPointWriter();
             writer.SetExportLocation(Folder);
-
-            Reading();
-            Assert.False(File.Exists(file));
-
-            writer.SetDoExport(true);
             try
             {
                 Reading();
+                Assert.False(File.Exists(file));
+
+                writer.SetDoExport(true);
                 Reading();
+                Reading();
+                writer.SetDoExport(false);
+                Reading();
+
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(3, lines.Length);
+                Assert.Equal("Time,Temperature,Pressure,Dew point,Humidity", lines[0]);
+                Assert.EndsWith(",21.5,1013.4,9.8,4550", lines[1]);
+                Assert.Equal(lines[1].Length, lines[2].Length);
+
+                // With no location set, the file goes into the program's Export folder.
+                writer.SetExportLocation(string.Empty);
+                writer.SetDoExport(true);
+                Reading();
+                Assert.Equal(2, File.ReadAllLines(exported).Length);
             }
             finally
             {
-                writer.SetDoExport(false);
+                writer.SetDoExport(Settings.Default.autoExport);
+                writer.SetExportLocation(Settings.Default.autoExportLocation);
             }
-
-            Reading();
-            string[] lines = File.ReadAllLines(file);
-            Assert.Equal(3, lines.Length);
-            Assert.Equal("Time,Temperature,Pressure,Dew point,Humidity", lines[0]);
-            Assert.EndsWith(",21.5,1013.4,9.8,4550", lines[1]);
-            Assert.Equal(lines[1].Length, lines[2].Length);
         }
 
         [Fact]

@@ -51,6 +51,7 @@ namespace MGBox.Tests
                 Assert.Equal("9.8°C", MainForm.Text("lDewpoint"));
                 Assert.Equal(box.Port + " / 1.2", MainForm.Text("lConnectionDetails"));
 
+                DataUnits units = Box.Provider.GetDataUnits();
                 Box.Provider.SetDataUnits(DataUnits.Imperial);
                 try
                 {
@@ -60,7 +61,7 @@ namespace MGBox.Tests
                 }
                 finally
                 {
-                    Box.Provider.SetDataUnits(DataUnits.Metric);
+                    Box.Provider.SetDataUnits(units);
                 }
             }
         }

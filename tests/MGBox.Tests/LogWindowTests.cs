@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Norvetor.Common.Factories;
 using Norvetor.Common.LoggerUtility;
+using Norvetor.Common.Properties;
 using Xunit;
 
 namespace MGBox.Tests
@@ -17,12 +18,13 @@ namespace MGBox.Tests
         {
             Logger logger = SingletonFactory<Logger>.GetInstance();
             Form window = logger.GetLogForm();
+            bool shownDebug = Settings.Default.showDebugMessagesInLogWindow;
             logger.ShowLogWindow(true);
+            T On<T>(Func<T> read) => (T)window.Invoke(read);
+            CheckBox debug = On(() => (CheckBox)window.Controls.Find("cbDebug", true).Single());
             try
             {
-                T On<T>(Func<T> read) => (T)window.Invoke(read);
                 ListBox list = On(() => (ListBox)window.Controls.Find("lbLog", true).Single());
-                CheckBox debug = On(() => (CheckBox)window.Controls.Find("cbDebug", true).Single());
                 bool Listed(string text) => On(() => list.Items.Cast<LogItem>().Any(i => i.LogText.EndsWith(text)));
                 string id = Guid.NewGuid().ToString();
 
@@ -38,6 +40,7 @@ namespace MGBox.Tests
             }
             finally
             {
+                On(() => debug.Checked = shownDebug);
                 logger.ShowLogWindow(false);
             }
         }

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Norvetor.Common.Device;
+using Norvetor.Common.Factories;
 using Norvetor.Common.Utilities;
 using Norvetor.MGBox;
 using Xunit;
@@ -47,6 +49,9 @@ namespace MGBox.Tests
             {
                 throw failure;
             }
+
+            // Tests connect to a box of their own; between them the program searches no port.
+            SingletonFactory<DataProvider>.GetInstance().SetConnectionMode(ConnectionMode.Serial, "NoPort");
         }
 
         /// <summary>

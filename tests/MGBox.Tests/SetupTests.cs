@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Norvetor.Common.Device;
-using Norvetor.Common.Device.Serial;
 using Norvetor.MGBox;
 using Norvetor.MGBox.Properties;
 using Xunit;
@@ -32,6 +31,8 @@ namespace MGBox.Tests
         {
             using (var box = new Box("MGBox"))
             {
+                DataUnits units = Settings.Default.dataUnits;
+                string port = Settings.Default.connectionPort;
                 SetupDialog dialog = Open();
                 MainForm.OnUi(() => Child<ComboBox>(dialog, "cbUnitsSelect").SelectedItem = DataUnits.Imperial);
                 Click(dialog, "btnCancel");
@@ -55,10 +56,10 @@ namespace MGBox.Tests
                 }
                 finally
                 {
-                    Settings.Default.dataUnits = DataUnits.Metric;
-                    Settings.Default.connectionPort = SerialPortProperties.AutoDetectName;
+                    Settings.Default.dataUnits = units;
+                    Settings.Default.connectionPort = port;
                     Settings.Default.Save();
-                    Box.Provider.SetDataUnits(DataUnits.Metric);
+                    Box.Provider.SetDataUnits(units);
                 }
             }
         }

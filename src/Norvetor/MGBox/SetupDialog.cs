@@ -188,7 +188,7 @@ namespace Norvetor.MGBox
         private void ConnectionChanged(EventArgs e)
         {
             ConnectionEventArgs args = (ConnectionEventArgs)e;
-            // Any message other than PROVIDER_CONNECTED is treated as a disconnect.
+            // Any message other than DeviceConnected is treated as a disconnect.
             if (args != null) { if(ConnectionChangeEvents.DeviceConnected.Equals(args.Message)) { DeviceConnected(); } else { DeviceDisconnected(); } }
         }
         private void DataChanged(EventArgs e)
