@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Norvetor.Common.Factories;
 using Norvetor.Common.Update;
@@ -38,13 +39,25 @@ namespace MGBox.Tests
         internal static Updater Updater => SingletonFactory<Updater>.GetInstance();
 
         /// <summary>
-        /// Answers the message box with the caption, shown on whichever thread asked.
+        /// Answers the message boxes with the caption, shown on whichever thread asked, until none
+        /// has come for two seconds: firmware checks still waiting from earlier connections ask too.
         /// </summary>
         internal static void Answer(string caption, DialogResult result)
         {
             Form box = null;
-            Assert.True(MainForm.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == caption)) != null), caption);
-            box.Invoke(new MethodInvoker(() => box.DialogResult = result));
+            bool Asked() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == caption && f.DialogResult == DialogResult.None)) != null;
+            Assert.True(MainForm.WaitFor(Asked), caption);
+            bool again;
+            do
+            {
+                box.Invoke(new MethodInvoker(() => box.DialogResult = result));
+                DateTime answered = DateTime.Now;
+                while (!(again = MainForm.OnUi(Asked)) && DateTime.Now - answered < TimeSpan.FromSeconds(2))
+                {
+                    Thread.Sleep(50);
+                }
+            }
+            while (again);
         }
 
         public void Dispose()
