@@ -20,9 +20,9 @@ namespace MGBox.Tests
         {
             using (var box = new Box("MGBox"))
             {
-                new CommandLineProcessor().ProcessCommandLine(new[] { "MGBox.exe", "Reboot", "Bogus", "SetPressureCalibration=-1.2" });
+                new CommandLineProcessor().ProcessCommandLine(new[] { "MGBox.exe", "Reboot", "Bogus", "SetPressureCalibration=-12" });
 
-                Assert.InRange(box.IndexOf("@750#"), 0, box.IndexOf("@SET_PRESSURE_CALIBRATION*-1.2#") - 1);
+                Assert.InRange(box.IndexOf("@750#"), 0, box.IndexOf("@SET_PRESSURE_CALIBRATION*-12#") - 1);
                 Assert.Contains(SingletonFactory<Logger>.GetInstance().GetAllLogItems(false).ToArray(), i => i.Severity == LogSeverity.Error && i.LogText.EndsWith("Unknown command: Bogus"));
             }
         }
