@@ -27,6 +27,10 @@ namespace MGBox.Tests
             FolderInformation.CheckProgramDirectories();
             var shown = new ManualResetEventSlim();
             Exception failure = null;
+            // Mono ends a UI loop at the first exception in a window procedure, such as
+            // libgdiplus's when two threads paint at once; .NET's exception dialog lets the user go
+            // on, and so do the tests.
+            Application.ThreadException += (s, e) => Console.WriteLine(e.Exception);
             thread = new Thread(() =>
             {
                 try
