@@ -4,7 +4,10 @@
 // assembly with its own settings, and passes the user's arguments on unchanged. About every 200 ms,
 // when the program's serial port is open and has bytes, it raises that port's DataReceived through
 // Mono's internal SerialPort.OnDataReceived on a worker thread, as .NET does.
+// Mono's settings provider also writes every setting still at its default as an empty value on
+// Save, so the next start would search no port; SettingsKeeper makes it write each value as it stands.
 using System;
+using System.Configuration;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
@@ -31,6 +34,8 @@ namespace Launcher
             AppDomain domain = AppDomain.CreateDomain(Path.GetFileName(ProgramFile), null, setup);
             var raiser = (DataReceivedRaiser)domain.CreateInstanceFromAndUnwrap(typeof(DataReceivedRaiser).Assembly.Location, typeof(DataReceivedRaiser).FullName);
             raiser.Start();
+            var keeper = (SettingsKeeper)domain.CreateInstanceFromAndUnwrap(typeof(SettingsKeeper).Assembly.Location, typeof(SettingsKeeper).FullName);
+            keeper.Start(ProgramFile);
             return domain.ExecuteAssembly(ProgramFile, args);
         }
     }
@@ -89,6 +94,31 @@ namespace Launcher
             object instance = program.GetType("Norvetor.Common.Factories.SingletonFactory`1").MakeGenericType(provider).GetField("theInstance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             object connection = instance == null ? null : provider.GetField("connection", Hidden).GetValue(instance);
             return connection?.GetType().GetField("devicePort", Hidden)?.GetValue(connection) as SerialPort;
+        }
+    }
+
+    /// <summary>
+    /// Meets Mono's settings provider, which on Save writes every setting still at its default, or
+    /// never read, as an empty value: lives in the program's AppDomain and, before each Save of
+    /// the program's two settings classes, gives every value its own value again, so that it is
+    /// written as it stands.
+    /// </summary>
+    public sealed class SettingsKeeper : MarshalByRefObject
+    {
+        public void Start(string programFile)
+        {
+            Assembly program = Assembly.LoadFrom(programFile);
+            foreach (string name in new[] { "Norvetor.Common.Properties.Settings", "Norvetor.MGBox.Properties.Settings" })
+            {
+                var settings = (ApplicationSettingsBase)program.GetType(name).GetProperty("Default").GetValue(null);
+                settings.SettingsSaving += (sender, e) =>
+                {
+                    foreach (SettingsPropertyValue value in settings.PropertyValues)
+                    {
+                        value.PropertyValue = value.PropertyValue;
+                    }
+                };
+            }
         }
     }
 }

@@ -72,6 +72,7 @@ namespace MGBox.Tests
                 Box.Receive();
 
                 Assert.True(MainForm.WaitFor(() => MainForm.Find<Button>("btnPulse").Visible));
+                Assert.False(MainForm.OnUi(() => MainForm.Find<Button>("btnPulse").InvokeRequired));
                 MainForm.OnUi(() => MainForm.Find<Button>("btnPulse").PerformClick());
                 Assert.True(box.Received(MGBoxCommands.Pulse.GetCommand(1500d)));
             }

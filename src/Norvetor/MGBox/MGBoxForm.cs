@@ -388,11 +388,11 @@ namespace Norvetor.MGBox
         private void SetButtonVisibility(Button button, bool isVisible)
         {
             // Device events can arrive on non-UI threads. BeginInvoke queues the update onto the
-            // control's thread and returns at once, so the change is not yet visible when the call
+            // form's thread and returns at once, so the change is not yet visible when the call
             // returns.
-            if (button.InvokeRequired)
+            if (this.InvokeRequired)
             {
-                button.BeginInvoke(new MethodInvoker(() => SetButtonVisibility(button, isVisible)));
+                this.BeginInvoke(new MethodInvoker(() => SetButtonVisibility(button, isVisible)));
                 return;
             }
 
