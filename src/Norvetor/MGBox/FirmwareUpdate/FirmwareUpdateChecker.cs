@@ -25,10 +25,33 @@ namespace Norvetor.MGBox.FirmwareUpdate
         private const int PollInterval = 500;
 
         /// <summary>
+        /// 1 while a check runs. Each connection starts one, and a check whose connection ended
+        /// goes on with the next box, so a second check at the same time would ask again.
+        /// </summary>
+        private static int running;
+
+        /// <summary>
         /// Runs on a background task: it waits for the device type and firmware, and asks the user
-        /// before opening the firmware dialog.
+        /// before opening the firmware dialog, unless another check is already doing so.
         /// </summary>
         internal void CheckForUpdate()
+        {
+            if (Interlocked.Exchange(ref running, 1) == 1)
+            {
+                return;
+            }
+
+            try
+            {
+                this.Check();
+            }
+            finally
+            {
+                running = 0;
+            }
+        }
+
+        private void Check()
         {
             DataProvider provider = SingletonFactory<DataProvider>.GetInstance();
 
