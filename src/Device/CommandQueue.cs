@@ -89,10 +89,14 @@ namespace Norvetor.Common.Device
             CalibrationGuard.GetInstance().AddGuardedSetting(command);
 
             // Starting an already running timer is skipped, so adding commands while sending is
-            // under way does not trigger an extra tick.
-            if (!this.sendCommandTimer.Enabled)
+            // under way does not trigger an extra tick. The lock keeps a tick that found the queue
+            // empty from stopping the timer after this check.
+            lock (this.commandQueue)
             {
-                this.sendCommandTimer.Start();
+                if (!this.sendCommandTimer.Enabled)
+                {
+                    this.sendCommandTimer.Start();
+                }
             }
         }
 
@@ -152,9 +156,12 @@ namespace Norvetor.Common.Device
 
             // The timer stops once the queue is drained; AddCommand restarts it when a new command
             // arrives.
-            if (this.commandQueue.IsEmpty)
+            lock (this.commandQueue)
             {
-                this.sendCommandTimer.Stop();
+                if (this.commandQueue.IsEmpty)
+                {
+                    this.sendCommandTimer.Stop();
+                }
             }
         }
 

@@ -112,9 +112,8 @@ namespace Norvetor.Common.Eventing {
         public void Dispose() {
             foreach (KeyValuePair<Type, List<Action<EventArgs>>> kvp in eventSubscribers) {
 
-                // Assigning the lambda parameter changes only a local copy, so the stored
-                // delegates and lists stay as they were.
-                kvp.Value.ForEach( s => s = null );
+                // Every subscriber is dropped, so none is called after disposal.
+                kvp.Value.Clear();
 
             }
         }

@@ -49,15 +49,16 @@ namespace Norvetor.Common.LoggerUtility
 
         private Color GetNewFontColor(Color currentColor)
         {
-            var dialog = new ColorDialog();
-
-            // Starting the dialog at the current colour lets the user adjust it rather than pick
-            // from scratch.
-            dialog.Color = currentColor;
-
-            if (dialog.ShowDialog() == DialogResult.OK)
+            using (var dialog = new ColorDialog())
             {
-                return dialog.Color;
+                // Starting the dialog at the current colour lets the user adjust it rather than
+                // pick from scratch.
+                dialog.Color = currentColor;
+
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    return dialog.Color;
+                }
             }
 
             // Color.Empty signals a cancelled dialog; callers test for it and keep the current

@@ -183,7 +183,9 @@ namespace Norvetor.Common.LoggerUtility
         Settings.Default.logFontSize = Settings.Default.logFontSize + num;
       else if (Settings.Default.logFontSize - num > 0f)
         Settings.Default.logFontSize = Settings.Default.logFontSize - num;
+      Font font = this.lbLog.Font;
       this.lbLog.Font = new Font(this.lbLog.Font.FontFamily, Settings.Default.logFontSize);
+      font.Dispose();
       this.lbLog.Refresh();
     }
 

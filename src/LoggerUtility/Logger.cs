@@ -189,8 +189,7 @@ namespace Norvetor.Common.LoggerUtility
 
             {
 
-                // SaveLogToFile never reads CancellationPending, so this request alone does not
-                // stop the loop.
+                // SaveLogToFile ends its loop once it sees CancellationPending.
                 logSaver.CancelAsync();
 
                 logSaver.Dispose();
@@ -468,13 +467,14 @@ namespace Norvetor.Common.LoggerUtility
         {
             StringBuilder sb;
 
+            lock (logLock)
             {
                 // Get the complete log.
 
                 sb = new StringBuilder();
 
-                // This reads logItems without taking logLock. It lists entries newest first, and
-                // with FlushAfterWriting only entries not yet written to file remain.
+                // This reads logItems under logLock. It lists entries newest first, and with
+                // FlushAfterWriting only entries not yet written to file remain.
                 logItems.ForEach(entry =>
 
                 {
@@ -610,6 +610,7 @@ namespace Norvetor.Common.LoggerUtility
         {
             StringBuilder sb;
 
+            lock (logLock)
             {
                 sb = new StringBuilder();
 
@@ -675,7 +676,11 @@ namespace Norvetor.Common.LoggerUtility
         {
             // Get the last line.
 
-            LogItem lastLine = logItems.Find(e => !e.Severity.Equals(LogSeverity.Debug) && e.Category == category);
+            LogItem lastLine;
+            lock (logLock)
+            {
+                lastLine = logItems.Find(e => !e.Severity.Equals(LogSeverity.Debug) && e.Category == category);
+            }
             // logItems is kept newest first, so Find returns the most recent non-debug entry of
             // this category. When there is none, nothing is changed and no event is raised.
             if (lastLine != null)
@@ -762,9 +767,9 @@ namespace Norvetor.Common.LoggerUtility
 
         {
 
-            // The loop checks no cancellation flag, so it ends only when the worker thread is
+            // The loop ends when Dispose asks the worker to cancel, or when the worker thread is
             // aborted, as Cleanup does.
-            while (true)
+            while (!((BackgroundWorker)sender).CancellationPending)
             {
                 // Save log every second.
 

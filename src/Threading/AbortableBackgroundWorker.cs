@@ -23,7 +23,8 @@ namespace Norvetor.Common.Threading
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnDoWork(DoWorkEventArgs e)
 		{
-			// Keeps the running thread so Abort can reach it; it is set anew on every run.
+			// Keeps the running thread so Abort can reach it while the work runs; it is set anew on
+			// every run and dropped when the run ends.
 			workerThread = Thread.CurrentThread;
 			try
 			{
@@ -36,12 +37,16 @@ namespace Norvetor.Common.Threading
 				e.Cancel = true;
 				Thread.ResetAbort();
 			}
+			finally
+			{
+				workerThread = null;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Abort()
 		{
-			// Does nothing if no work has started or the thread was already aborted.
+			// Does nothing if no work is running or the thread was already aborted.
 			if (workerThread != null)
 			{
 				workerThread.Abort();

@@ -1,9 +1,11 @@
 using System;
+using System.Globalization;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Norvetor.Common.LoggerUtility;
 
 using static Norvetor.Common.UI.ChartProperties;
 
@@ -41,8 +43,8 @@ namespace Norvetor.Common.UI
 
 
         /// <summary>
-        /// The export runs on a background task so a large file write does not block the UI thread,
-        /// and its result or any exception is discarded.
+        /// The export runs on a background task so a large file write does not block the UI thread;
+        /// an exception that ends it is logged.
         /// </summary>
         private void ExportDataPoints(Object sender, EventArgs e)
         {
@@ -54,7 +56,8 @@ namespace Norvetor.Common.UI
             if (savefile.ShowDialog() == DialogResult.OK)
             {
                 // The dialog has already closed, so only its file name is read from the task.
-                _ = Task.Factory.StartNew(() => SaveSeriesToFile(savefile.FileName));
+                _ = Task.Factory.StartNew(() => SaveSeriesToFile(savefile.FileName))
+                    .ContinueWith(t => Logger.LogException(t.Exception.InnerException, LogCategory.General), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 
@@ -101,9 +104,8 @@ namespace Norvetor.Common.UI
             // First, lets generate the header line content for all series
             graphstring = "Time," + ChartProperties.Temperature.Name + ",Time," + ChartProperties.Pressure.Name + ",Time," + ChartProperties.Dewpoint.Name + ",Time," + ChartProperties.Humidity.Name + "\r\n";
 
-            // AppendLine adds its own line break after the "\r\n" already in the string, so a
-            // blank line follows the header and each data row.
-            _ = stringbuilder.AppendLine(graphstring);
+            // The header and each row end in "\r\n" of their own.
+            _ = stringbuilder.Append(graphstring);
 
             for (var loop = 0; loop < mindata; loop++)
             {
@@ -112,10 +114,10 @@ namespace Norvetor.Common.UI
                 time = DateTime.FromOADate(tempdata[loop].XPos);
                 timetext = time.ToString("MM/dd/yyyy HH:mm:ss");
                 // Time values are quoted because they contain a space and slashes; readings are
-                // written with the current culture's number format.
-                pointtext = string.Format("\"{0}\",{1},\"{2}\",{3},\"{4}\",{5},\"{6}\",{7}\r\n", timetext, tempdata[loop].YPos, timetext, presdata[loop].YPos, timetext, dewpdata[loop].YPos, timetext, humidata[loop].YPos);
+                // written with a dot for decimals, whatever the culture.
+                pointtext = string.Format(CultureInfo.InvariantCulture, "\"{0}\",{1},\"{2}\",{3},\"{4}\",{5},\"{6}\",{7}\r\n", timetext, tempdata[loop].YPos, timetext, presdata[loop].YPos, timetext, dewpdata[loop].YPos, timetext, humidata[loop].YPos);
 
-                _ = stringbuilder.AppendLine(pointtext);
+                _ = stringbuilder.Append(pointtext);
             }
 
             // Finally, once all the lines are in place, we can write the file

@@ -89,7 +89,7 @@ namespace Norvetor.Common.UI
       label1 = new Label();
       tbInput = new TextBox();
       SuspendLayout();
-      btnApply.DialogResult = DialogResult.Cancel;
+      btnApply.DialogResult = DialogResult.None;
       btnApply.Location = new System.Drawing.Point(16, 55);
       btnApply.Name = "btnApply";
       btnApply.Size = new System.Drawing.Size(75, 23);

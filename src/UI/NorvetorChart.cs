@@ -63,7 +63,9 @@ namespace Norvetor.Common.UI {
 			ClearPoints( ChartProperties.Temperature );
 			ClearPoints( ChartProperties.Pressure );
 			ClearPoints( ChartProperties.Dewpoint );
-			ChartProperties.Humidity.ClearDataPoints();
+			lock (ChartProperties.Humidity) {
+				ChartProperties.Humidity.ClearDataPoints();
+			}
 
             // The placeholder points are added again after clearing, so an empty chart keeps its
             // starting y range.
@@ -397,12 +399,17 @@ namespace Norvetor.Common.UI {
 
             // Humidity is kept in its properties object but has no chart series, so it is only
             // stored and purged, never drawn.
-            ChartProperties.Humidity.AddDataPoint(DateTime.Now.ToOADate(), data.Humidity);
+            lock (ChartProperties.Humidity) {
+                ChartProperties.Humidity.AddDataPoint(DateTime.Now.ToOADate(), data.Humidity);
+            }
 
             // This purge runs on a worker task, unlike the chart series purges, which are
-            // marshalled to the UI thread.
+            // marshalled to the UI thread; the lock keeps the next reading out of the list
+            // meanwhile.
             Task.Factory.StartNew(() => {
-                this.PurgePointsIfNeeded(ChartProperties.Humidity);
+                lock (ChartProperties.Humidity) {
+                    this.PurgePointsIfNeeded(ChartProperties.Humidity);
+                }
             } );
         }
 

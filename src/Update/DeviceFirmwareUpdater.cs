@@ -38,7 +38,7 @@ namespace Norvetor.Common.Update
         /// <summary>
         ///    AVRDude process name
         /// </summary>
-        private static readonly string AVRDudeProcessName = "avrdude.exe";
+        private static readonly string AVRDudeProcessName = "avrdude";
 
         private static readonly string Error = "Error";
         private static readonly string FWUpdateFailed = "Firmware update failed!";
@@ -135,7 +135,7 @@ namespace Norvetor.Common.Update
         {
             string baudRate = EnumUtility.GetAttribute<BaudRateAttribute>(deviceType).BaudRate;
             
-            return "-p \"" + AVRDudeConf + "\" -c " + EnumUtility.GetAttribute<ProcessorTypeAttribute>(deviceType).ProcessorType + " -P \"" + DevicePort + "\" -b " + baudRate + " -U flash:w:\"" + FirmwarePath + "\":i";
+            return "-C \"" + AVRDudeConf + "\" -p " + EnumUtility.GetAttribute<ProcessorTypeAttribute>(deviceType).ProcessorType + " -P \"" + DevicePort + "\" -b " + baudRate + " -U flash:w:\"" + FirmwarePath + "\":i";
         }
 
         /// <summary>
@@ -146,15 +146,16 @@ namespace Norvetor.Common.Update
             ProcessStartInfo p = new ProcessStartInfo(AVRDudeExe);
             p.Arguments = GetStartArguments(DeviceType);
 
-            Process process = Process.Start(p);
-
-            process.WaitForExit();
-            WaitUntilFinished();
-
-            if (process.ExitCode !=0)
+            using (Process process = Process.Start(p))
             {
-                MessageBox.Show(FWUpdateFailed, Error, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
-                return;
+                process.WaitForExit();
+                WaitUntilFinished();
+
+                if (process.ExitCode !=0)
+                {
+                    MessageBox.Show(FWUpdateFailed, Error, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
             }
 
             MessageBox.Show(FWUpdateSuccess, Info, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);

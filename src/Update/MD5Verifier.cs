@@ -29,7 +29,7 @@ namespace Norvetor.Common.Update
                     for (int i = 0; i < hash.Length; ++i)
                         sb.Append(hash[i].ToString("X2"));
 
-                    if (sb.ToString().ToUpper().Equals(md5Hash.ToUpper()))
+                    if (string.Equals(sb.ToString(), md5Hash, StringComparison.OrdinalIgnoreCase))
                     {
                         Logger.LogInfo("Update file is valid", LogCategory.Updater);
                         return true;

@@ -34,7 +34,14 @@ namespace Norvetor.Common.Update
                 LogInfo("LOG_update_check_for_update");
                 new Thread(() =>
                 {
-                    CompareVersions();
+                    try
+                    {
+                        CompareVersions();
+                    }
+                    catch
+                    {
+                        LogError("LOG_update_check_for_update_failed");
+                    }
                     EventRegistry.GetInstance().CreateEvent(new UpdaterEventArgs(UpdaterChangeEvents.UpdateCheckComplete));
                 }).Start();
             }
@@ -50,7 +57,10 @@ namespace Norvetor.Common.Update
             {
                 try
                 {
-                    return new StreamReader(wb.OpenRead(GetUpdateInfo(url))).ReadToEnd().Replace("\\n", Environment.NewLine);
+                    using (var reader = new StreamReader(wb.OpenRead(GetUpdateInfo(url))))
+                    {
+                        return reader.ReadToEnd().Replace("\\n", Environment.NewLine);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -117,7 +127,7 @@ namespace Norvetor.Common.Update
             text.ForEach(t =>
             {
                 var parts = t.Split('=');
-                if (string.IsNullOrEmpty(parts[0]))
+                if (parts.Length < 2 || string.IsNullOrEmpty(parts[0]))
                     return;
                 if (string.IsNullOrEmpty(parts[1]))
                     return;
@@ -148,7 +158,14 @@ namespace Norvetor.Common.Update
         {
             string path = string.Empty;
 
+            ((WebClient)sender).Dispose();
             LogInfo("LOG_update_downloaded_and_extracted");
+
+            if (e.Error != null || e.Cancelled)
+            {
+                LogError("LOG_update_download_failed");
+                return;
+            }
 
             if (!MD5Verifier.Verify(GetDestinationPath(), GetUpdateInfo(downloadInformation.ExpectedMD5)))
             {
@@ -224,7 +241,7 @@ namespace Norvetor.Common.Update
 
         private int GetDownloadPercentage()
         {
-            return (int)Math.Truncate((bytesReceived / totalBytes) * 100);
+            return totalBytes > 0 ? (int)Math.Truncate((bytesReceived / totalBytes) * 100) : 0;
         }
 
         private string GetUpdateInfo(string key)
@@ -284,7 +301,7 @@ namespace Norvetor.Common.Update
                     ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) =>
                     {
                         var cert2 = new System.Security.Cryptography.X509Certificates.X509Certificate2(certificate);
-                        var res = cert2.Verify();
+                        var res = sslPolicyErrors == SslPolicyErrors.None && cert2.Verify();
                         if (!res)
                         {
                             LogError("LOG_update_invalid_ssl_cert");

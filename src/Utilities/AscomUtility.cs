@@ -53,6 +53,8 @@ namespace Norvetor.Common.Utilities
 
                 LogDebug("Checking for 64bit registry area because 32bit ascom not found");
 
+                localKey.Close();
+
                 // Even if the 64-bit lookup finds details, this branch still reports failure.
                 return false;
             }
@@ -135,6 +137,8 @@ namespace Norvetor.Common.Utilities
             {
                 // Strips the x86 marker so strings carrying it can still parse.
                 Version.TryParse((key.GetValue("ProductVersion") != null ? key.GetValue("ProductVersion").ToString() : "0.0.0.0").Replace("x86", string.Empty).Replace(".", "."), out productVersion);
+                // TryParse leaves null for text that is no version; that counts as 0.0.0.0.
+                productVersion = productVersion ?? new Version("0.0.0.0");
             }
             catch
             {

@@ -23,7 +23,7 @@ namespace Norvetor.Common.Utilities
             // column. Decimal commas are replaced with dots so culture-specific output still
             // parses.
             var formattedString = String.Format("{0}&{1}{2}{3}{4}+00:00{5}{6}{7}{8}{9}000000000{10}{11}{12}{13}{14}{15}",
-                 DateTime.Now.ToString("hh:mm:ss", CultureInfo.InvariantCulture).PadLeft(10),
+                 DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture).PadLeft(10),
                  DateTime.Now.ToString("MM/dd/yy", CultureInfo.InvariantCulture).PadLeft(11),
                  DataUnits.Metric.Equals(SingletonFactory<DataProvider>.GetInstance().GetDataUnits()) ? "C" : "F",
                  "@00000",

@@ -91,15 +91,13 @@ namespace Norvetor.Common.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string Longitude(string hemisphere, string longitude)
         {
-            // This check runs before the empty check, so a null longitude throws here instead of
-            // reaching the fallback text.
-            if (longitude.Contains(GetString(7546)) || longitude.Contains(GetString(7552)))
-            {
-                return longitude;
-            }
             if (string.IsNullOrEmpty(longitude))
             {
                 return GetString(876);
+            }
+            if (longitude.Contains(GetString(7546)) || longitude.Contains(GetString(7552)))
+            {
+                return longitude;
             }
             return GetGPSLocationString(hemisphere, longitude);
         }

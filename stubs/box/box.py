@@ -26,7 +26,7 @@ def sentence(body):
     checksum = 0
     for byte in body.encode('ascii'):
         checksum ^= byte
-    return '$%s*%X\r\n' % (body, checksum)
+    return '$%s*%02X\r\n' % (body, checksum)
 
 
 def arguments():

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -24,7 +25,7 @@ namespace MGBox.Tests
             {
                 box.Connect();
 
-                // An empty entry is refused with a message, and the dialog ends without a command.
+                // An empty entry is refused with a message, and the dialog stays for a value.
                 LiveReadingTests.DoubleClick("lTemperatureOffset");
                 InputDialog dialog = LiveReadingTests.OpenDialog<InputDialog>();
                 MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = string.Empty);
@@ -32,10 +33,7 @@ namespace MGBox.Tests
                 Form message = null;
                 Assert.True(MainForm.WaitFor(() => (message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == Program.RM.GetString("titleEmptyOffset"))) != null));
                 MainForm.OnUi(() => message.Close());
-                Assert.True(MainForm.WaitFor(() => !dialog.Visible));
 
-                LiveReadingTests.DoubleClick("lTemperatureOffset");
-                dialog = LiveReadingTests.OpenDialog<InputDialog>();
                 MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = "1.5");
                 MainForm.OnUi(() => Child<Button>(dialog, "btnApply").PerformClick());
 
@@ -43,6 +41,24 @@ namespace MGBox.Tests
                 Assert.Equal(0, box.Count("@SET_TEMPERATURE_CALIBRATION*-10000#"));
                 Box.Receive();
                 Assert.True(MainForm.WaitFor(() => MainForm.Text("lTemperatureOffset") == "1.5°C"));
+
+                // Where the decimal separator is a comma, the box still gets a dot. The double-click
+                // runs on the UI thread with this thread's culture.
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    LiveReadingTests.DoubleClick("lTemperatureOffset");
+                    dialog = LiveReadingTests.OpenDialog<InputDialog>();
+                    MainForm.OnUi(() => Child<TextBox>(dialog, "tbInput").Text = "1,25");
+                    MainForm.OnUi(() => Child<Button>(dialog, "btnApply").PerformClick());
+
+                    Assert.True(box.Received("@SET_TEMPERATURE_CALIBRATION*12.5#"));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 

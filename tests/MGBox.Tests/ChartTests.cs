@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Norvetor.Common.Device;
 using Norvetor.Common.Eventing;
@@ -104,6 +106,21 @@ namespace MGBox.Tests
             Assert.EndsWith(",20,\"" + rows[1].Split('"')[1] + "\",1013,\"" + rows[1].Split('"')[1] + "\",9.5,\"" + rows[1].Split('"')[1] + "\",4550", rows[1]);
             Assert.StartsWith("\"", rows[2]);
             Assert.Contains(",21,", rows[2]);
+
+            // Where the decimal separator is a comma, readings keep their columns.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                typeof(ChartContextMenu).GetMethod("SaveSeriesToFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Chart.ContextMenu, new object[] { file });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            rows = File.ReadAllLines(file).Where(l => l.Length > 0).ToArray();
+            Assert.EndsWith(",9.5,\"" + rows[1].Split('"')[1] + "\",4550", rows[1]);
         }
     }
 }

@@ -1,10 +1,12 @@
 using System.Linq;
 using System.Reflection;
+using Microsoft.Win32;
 using Norvetor.Common;
 using Norvetor.Common.Device;
 using Norvetor.Common.Device.Serial;
 using Norvetor.Common.Factories;
 using Norvetor.Common.LoggerUtility;
+using Norvetor.Common.Utilities;
 using Norvetor.MGBox.CommandLine;
 using Xunit;
 
@@ -43,9 +45,22 @@ namespace MGBox.Tests
                 Assert.Equal(ConnectionMode.Serial, Box.Provider.GetConnectionMode());
                 Assert.IsType<SerialPortConnector>(typeof(DataProvider).GetField("connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box.Provider));
                 Assert.Equal("NoPort", Box.Provider.GetConfiguredConnectionPortName());
+
+                // A platform whose version text is no version counts as too old.
+                using (RegistryKey platform = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\WOW6432Node\ASCOM\Common Drivers\Platform"))
+                {
+                    platform.SetValue("ProgId", "ASCOM.Platform.Telescope");
+                    platform.SetValue("ProductVersion", "6.6 SP2");
+                }
+
+                typeof(AscomUtility).GetField("checkedAscomVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                Box.Provider.Init(DataUnits.Metric, ConnectionMode.Ascom, "NoPort");
+
+                Assert.Equal(ConnectionMode.Serial, Box.Provider.GetConnectionMode());
             }
             finally
             {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\ASCOM", false);
                 name.SetValue(null, testName);
                 Box.Provider.SetDataUnits(units);
                 Box.Provider.SetConnectionMode(ConnectionMode.Serial, port);

@@ -1,7 +1,9 @@
+using System;
 using System.Threading;
 using Norvetor.Common.Device;
 using Norvetor.Common.Device.DeviceCommands;
 using Norvetor.Common.Device.Serial;
+using Norvetor.Common.Eventing;
 using Norvetor.Common.Factories;
 using Norvetor.MGBox;
 using Xunit;
@@ -24,6 +26,35 @@ namespace MGBox.Tests
                 Assert.True(MainForm.WaitFor(() => MainForm.Text("lConnectionState") == MGBoxConstants.DeviceConnected));
                 Assert.Equal(box.Port, MainForm.Text("lConnectionDetails"));
                 Assert.True(box.Received(CommonCommands.GetCalibrationValues.GetCommand()));
+
+                // Once a port is chosen, the box on another port is not taken again.
+                Box.Provider.SetConnectionMode(ConnectionMode.Serial, "/dev/ttyUSB92");
+                Thread.Sleep(5000);
+                Assert.False(Box.Provider.IsConnected());
+            }
+        }
+
+        [Fact]
+        public void TwoBoxesFoundTogetherMakeOneConnection()
+        {
+            using (var first = new Box("MGBox"))
+            using (var second = new Box("MBox", 92))
+            {
+                int connections = 0;
+                Action<EventArgs> count = e => { if (ConnectionChangeEvents.DeviceConnected.Equals(((ConnectionEventArgs)e).Message)) Interlocked.Increment(ref connections); };
+                SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(ConnectionEventArgs), count);
+                try
+                {
+                    Box.Provider.SetConnectionMode(ConnectionMode.Serial, SerialPortProperties.AutoDetectName);
+                    Assert.True(Box.Until(Box.Provider.IsConnected));
+                    Thread.Sleep(2000);
+                }
+                finally
+                {
+                    SingletonFactory<EventRegistry>.GetInstance().UnregisterEventConsumer(typeof(ConnectionEventArgs), count);
+                }
+
+                Assert.Equal(1, connections);
             }
         }
 

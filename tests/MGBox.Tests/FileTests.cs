@@ -40,6 +40,8 @@ namespace MGBox.Tests
             }
 
             string line = File.ReadAllText(Path.Combine(Folder, "aux-file.txt"));
+            // The time is the 24-hour clock's.
+            Assert.InRange(DateTime.Now - DateTime.Today.Add(TimeSpan.Parse(line.Substring(2, 8))), TimeSpan.Zero, TimeSpan.FromSeconds(5));
             Assert.StartsWith(DateTime.Now.ToString("MM/dd/yy", CultureInfo.InvariantCulture).PadLeft(11) + "C@00000 24.0V+00:00  21.5  24.0V,+00.04550   9.8000000000", line.Substring(11));
         }
 

@@ -72,7 +72,7 @@ namespace MGBox.Tests
             }
 
             string avrdudeConf = Path.Combine(Path.GetTempPath(), "avrdude.conf");
-            Assert.Equal($"-p {avrdudeConf} -c atmega2560 -P /dev/ttyUSB93 -b 57600 -U flash:w:{firmware}:i", File.ReadAllText(arguments).Trim());
+            Assert.Equal($"-C {avrdudeConf} -p atmega2560 -P /dev/ttyUSB93 -b 57600 -U flash:w:{firmware}:i", File.ReadAllText(arguments).Trim());
         }
     }
 }

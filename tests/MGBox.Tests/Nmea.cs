@@ -7,8 +7,8 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// Builds sentences as the box sends them: '$', the body, '*', the XOR checksum in unpadded
-    /// uppercase hex, and the line end.
+    /// Builds sentences as the box sends them: '$', the body, '*', the XOR checksum in two
+    /// uppercase hex digits, and the line end.
     /// </summary>
     internal static class Nmea
     {
@@ -21,7 +21,7 @@ namespace MGBox.Tests
                 checksum ^= (byte)c;
             }
 
-            return "$" + body + "*" + checksum.ToString("X") + "\r\n";
+            return "$" + body + "*" + checksum.ToString("X2") + "\r\n";
         }
     }
 }

@@ -27,6 +27,8 @@ namespace MGBox.Tests
         {
             using (new UpdateServer("1.0.1.0", 8391))
             {
+                // A line without '=' is passed over.
+                File.AppendAllText(Path.Combine(Path.GetTempPath(), "MGBox.Tests.updates8391", "update.txt"), "\r\n");
                 UpdateServer.Updater.CheckForUpdate();
                 AutoUpdaterDialog dialog = LiveReadingTests.OpenDialog<AutoUpdaterDialog>();
 
@@ -44,6 +46,15 @@ namespace MGBox.Tests
                 Assert.True(Box.Until(() => raised.Saw(UpdaterChangeEvents.UpdateCheckComplete)));
                 Assert.DoesNotContain(Application.OpenForms.OfType<AutoUpdaterDialog>(), f => f.Visible);
             }
+
+            // A malformed version ends the check, not the program.
+            using (new UpdateServer("1.0.x", 8395))
+            using (var raised = new Raised())
+            {
+                UpdateServer.Updater.CheckForUpdate();
+
+                Assert.True(Box.Until(() => raised.Saw(UpdaterChangeEvents.UpdateCheckComplete)));
+            }
         }
 
         [Fact]
@@ -56,8 +67,8 @@ namespace MGBox.Tests
             {
                 using (var raised = new Raised())
                 {
-                    // The MGBox firmware's MD5 is not the application zip's.
-                    Task rejected = Task.Run(() => UpdateServer.Updater.StartFirmwareUpdate(new UpdaterDownloadInformation(AppUpdaterProperties.AppDownloadURL, "MGBoxFirmwareMD5", AppUpdaterProperties.DownloadFileName)));
+                    // An MD5 key that the update information lacks matches no download.
+                    Task rejected = Task.Run(() => UpdateServer.Updater.StartFirmwareUpdate(new UpdaterDownloadInformation(AppUpdaterProperties.AppDownloadURL, "NoSuchMD5", AppUpdaterProperties.DownloadFileName)));
                     DownloadProgressBar bar = LiveReadingTests.OpenDialog<DownloadProgressBar>();
                     Thread.Sleep(3000);
                     bar.Invoke(new MethodInvoker(bar.Close));

@@ -109,9 +109,9 @@ namespace Norvetor.Common.Device.ASCOM
         {
             try
             {
-                // CommandString is invoked as a property getter with two arguments. Any failure
-                // returns an empty string, which cannot be told apart from an empty reply.
-                return Convert.ToString(objType.InvokeMember("CommandString", BindingFlags.GetProperty, null, comObject, new object[] { command, raw }, CultureInfo.InvariantCulture));
+                // CommandString is invoked as a method with two arguments. Any failure returns an
+                // empty string, which cannot be told apart from an empty reply.
+                return Convert.ToString(objType.InvokeMember("CommandString", BindingFlags.InvokeMethod, null, comObject, new object[] { command, raw }, CultureInfo.InvariantCulture));
             }
             catch
             {
@@ -128,7 +128,7 @@ namespace Norvetor.Common.Device.ASCOM
         {
             try
             {
-                objType.InvokeMember("CommandBlind", BindingFlags.GetProperty, null, comObject, new object[] { command, raw }, CultureInfo.InvariantCulture);
+                objType.InvokeMember("CommandBlind", BindingFlags.InvokeMethod, null, comObject, new object[] { command, raw }, CultureInfo.InvariantCulture);
             }
             catch { }
         }

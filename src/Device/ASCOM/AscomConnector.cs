@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -48,7 +49,7 @@ namespace Norvetor.Common.Device.ASCOM
         /// <summary>
         /// The dictionary that fills with data from the device
         /// </summary>
-        private Dictionary<string, string> sensorData;
+        private ConcurrentDictionary<string, string> sensorData;
 
         #endregion Fields
 
@@ -59,7 +60,7 @@ namespace Norvetor.Common.Device.ASCOM
         /// </summary>
         internal AscomConnector()
         {
-            sensorData = new Dictionary<string, string>();
+            sensorData = new ConcurrentDictionary<string, string>();
             secondTimer = new System.Timers.Timer(1000);
             secondTimer.Elapsed += SecondTimer;
             ascomDriver = new AscomCOM(AscomUtility.GetFoundDriverName());
@@ -83,6 +84,9 @@ namespace Norvetor.Common.Device.ASCOM
                 secondTimer.Dispose();
                 secondTimer = null;
             }
+
+            // The poll loop ends on its next pass, as the timer that would end it is gone.
+            collectData = false;
 
             if (ascomDriver != null)
             {
@@ -597,9 +601,9 @@ namespace Norvetor.Common.Device.ASCOM
             {
                 if (IsConnected())
                 {
-                    // Readings are written into the shared dictionary from this background task
-                    // while the getters may read it from other threads; a getter reads before the
-                    // first pass throw for keys that were never added.
+                    // Readings are written into the concurrent dictionary from this background
+                    // task while the getters may read it from other threads; a getter reads before
+                    // the first pass throw for keys that were never added.
                     sensorData[DataConstants.Dewpoint] = ascomDriver.DewPoint.ToString();
                     sensorData[DataConstants.Temperature] = ascomDriver.Temperature.ToString();
                     sensorData[DataConstants.Pressure] = ascomDriver.Pressure.ToString();
@@ -617,10 +621,8 @@ namespace Norvetor.Common.Device.ASCOM
                         sensorData[DataConstants.ConnectedDeviceType] = GetCustomASCOMData(DataConstants.ConnectedDeviceType, false);
                         sensorData[DataConstants.Latitude] = GetCustomASCOMData(DataConstants.Latitude, false);
                         sensorData[DataConstants.Longitude] = GetCustomASCOMData(DataConstants.Longitude, false);
-                        // The driver reply is lower-cased before the replace, so an upper-case "M"
-                        // is never present to strip here; a unit suffix survives as lower-case
-                        // "m".
-                        sensorData[DataConstants.Altitude] = GetCustomASCOMData(DataConstants.Altitude, false).ToLower().Replace("M", string.Empty);
+                        // The driver reply is lower-cased before its unit suffix "m" is stripped.
+                        sensorData[DataConstants.Altitude] = GetCustomASCOMData(DataConstants.Altitude, false).ToLower().Replace("m", string.Empty);
                         sensorData[DataConstants.SatellitesUsed] = GetCustomASCOMData(DataConstants.SatellitesUsed, false);
                         sensorData[DataConstants.FixType] = GetCustomASCOMData(DataConstants.FixType, false);
                         sensorData[DataConstants.UTC] = GetCustomASCOMData(DataConstants.UTC, false);

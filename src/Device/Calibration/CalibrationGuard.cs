@@ -5,6 +5,7 @@ using Norvetor.Common.Factories;
 using Norvetor.Common.LoggerUtility;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace Norvetor.Common.Device.Calibration
@@ -171,15 +172,15 @@ namespace Norvetor.Common.Device.Calibration
             {
                 if (e.Contains(CommonCommands.SetHumidityCalibration.Command))
                 {
-                    RemoveOrResend(source.GetHumidityOffset().ToString(), e);
+                    RemoveOrResend(source.GetHumidityOffset().ToString(CultureInfo.InvariantCulture), e);
                 }
                 else if (e.Contains(CommonCommands.SetPressureCalibration.Command))
                 {
-                    RemoveOrResend(source.GetPressureOffset().ToString(), e);
+                    RemoveOrResend(source.GetPressureOffset().ToString(CultureInfo.InvariantCulture), e);
                 }
                 else if (e.Contains(CommonCommands.SetTemperatureCalibration.Command))
                 {
-                    RemoveOrResend(source.GetTemperatureOffset().ToString(), e);
+                    RemoveOrResend(source.GetTemperatureOffset().ToString(CultureInfo.InvariantCulture), e);
                 }
                 else if (registeredGuards != null)
                 {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 
 namespace Norvetor.Common.Device.DeviceCommands
@@ -23,13 +24,13 @@ namespace Norvetor.Common.Device.DeviceCommands
         {
             StringBuilder command = new StringBuilder();
 
-            // Builds "@" + Command + "*" + payload + "#". Payload is formatted with the current
-            // culture, so 1.5 may become "1,5" on some systems.
+            // Builds "@" + Command + "*" + payload + "#". Payload is formatted with the invariant
+            // culture, so 1.5 is "1.5" on every system.
             command
                 .Append(prefix)
                 .Append(Command)
                 .Append(separator)
-                .Append(payload)
+                .Append(payload.ToString(CultureInfo.InvariantCulture))
                 .Append(terminator);
 
             return command.ToString();

@@ -146,9 +146,7 @@ namespace Norvetor.Common.Device.NMEA
 
                     if (ticket.Contains(NMEA.MeteoStartUp))
                     {
-                        // Substring at Length returns an empty string, so only an empty message is
-                        // logged.
-                        LogInfo(ticket.Substring(ticket.Length));
+                        LogInfo(ticket.Substring("$GMS".Length));
 
                         return;
                     }
@@ -178,9 +176,9 @@ namespace Norvetor.Common.Device.NMEA
             for (int i = sentence.IndexOf('$') + 2; i < sentence.IndexOf('*'); i++)
                 checksum ^= Convert.ToByte(sentence[i]);
 
-            // "X" has no padding, so 0x03 becomes "3", not "03"; the comparison in IsTicketValid
-            // is against this unpadded form.
-            return checksum.ToString("X");
+            // Two digits, as NMEA sends them, so 0x03 becomes "03"; the comparison in
+            // IsTicketValid is against this form.
+            return checksum.ToString("X2");
         }
 
         /// <summary>

@@ -115,10 +115,22 @@ namespace Norvetor.Common.Device.Serial
 			Dispose();
 		}
 
+		/// <summary>
+		/// Search tasks report from several threads; the first one connects, and a device found
+		/// while a port is open is left alone.
+		/// </summary>
 		internal void FoundDevice(string port)
 		{
-			LogDebug(LogMessages.EndingSearch);
-			ConnectToDevice(port);
+			lock (findDeviceTasks)
+			{
+				if (devicePort != null && devicePort.IsOpen)
+				{
+					return;
+				}
+
+				LogDebug(LogMessages.EndingSearch);
+				ConnectToDevice(port);
+			}
 		}
 
 		internal override string GetConfiguredSearchPort()
@@ -230,9 +242,10 @@ namespace Norvetor.Common.Device.Serial
 		{
 			var  portNames = new List<string>(ports);
 			// Iterates over a copy because tasks are removed from findDeviceTasks inside the loop.
+			// Tasks for ports that are gone, or that a chosen port no longer searches, go.
 			new List<SerialSearchTask>(findDeviceTasks).ForEach(t =>
 			{
-				if (!portNames.Contains(t.PortName))
+				if (!portNames.Contains(t.PortName) || !(AutoDetect.Equals(manualSearchPort) || t.PortName.Equals(manualSearchPort)))
 				{
 					LogDebug(string.Format(LogMessages.RemovingWorker, t.PortName));
 					findDeviceTasks.Remove(t);

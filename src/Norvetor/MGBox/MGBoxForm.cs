@@ -269,9 +269,10 @@ namespace Norvetor.MGBox
 
         private void btnSetup_Click(object sender, EventArgs e)
         {
-            var dialog = new SetupDialog(this);
-
-            dialog.ShowDialog();
+            using (var dialog = new SetupDialog(this))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private void ChangeChartZoom(object sender, KeyEventArgs e)
@@ -454,6 +455,14 @@ namespace Norvetor.MGBox
 
         private void UpdatePXDRData(DataProviderEventArgs data)
         {
+            // Runs on the form's thread, after a connection's queued port name, so the firmware
+            // version is checked against the text that the label shows.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(() => this.UpdatePXDRData(data)));
+                return;
+            }
+
             PXDRDto pxdr = (PXDRDto)data.PXDRData;
 
             this.SetLabelText(this.lTemperature, pxdr.TemperatureString);
@@ -476,8 +485,10 @@ namespace Norvetor.MGBox
         /// </summary>
         private void OpenSatelliteDetails(object sender, MouseEventArgs e)
         {
-            SatellitesDialog dialog = new SatellitesDialog();
-            dialog.ShowDialog();
+            using (SatellitesDialog dialog = new SatellitesDialog())
+            {
+                dialog.ShowDialog();
+            }
         }
 
         #endregion

@@ -128,9 +128,11 @@ namespace Norvetor.MGBox
 
         private void btnUpdateFirmware_Click(object sender, EventArgs e)
         {
-            FirmwareUpdateDialog dialog = new FirmwareUpdateDialog();
-            dialog.Init();
-            dialog.ShowDialog();
+            using (FirmwareUpdateDialog dialog = new FirmwareUpdateDialog())
+            {
+                dialog.Init();
+                dialog.ShowDialog();
+            }
         }
 
         private void cbDataSource_SelectedIndexChanged(object sender, EventArgs e)
@@ -254,13 +256,15 @@ namespace Norvetor.MGBox
         }
         private string GetSelectedFolderPath(string startPath)
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
-            dialog.Description = "";
-            dialog.SelectedPath = startPath;
-
-            if (dialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                return dialog.SelectedPath;
+                dialog.Description = "";
+                dialog.SelectedPath = startPath;
+
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    return dialog.SelectedPath;
+                }
             }
 
             // Returns null when the user cancels the folder browser. Callers then keep the old
@@ -310,7 +314,7 @@ namespace Norvetor.MGBox
         }
         private void SaveUserSettings()
         {
-            Properties.Settings.Default.connectionMode = EnumUtility.GetEnumFromString<ConnectionMode>(cbDataSource.SelectedItem.ToString());
+            Properties.Settings.Default.connectionMode = (ConnectionMode)EnumUtility.GetEnumFromDescription(cbDataSource.SelectedItem.ToString(), typeof(ConnectionMode));
             // Keeps the previously stored port when nothing is selected.
             if (cbComPort.SelectedIndex >= 0) { Properties.Settings.Default.connectionPort = cbComPort.SelectedItem.ToString(); }
             Properties.Settings.Default.dataUnits = EnumUtility.GetEnumFromString<DataUnits>(cbUnitsSelect.SelectedItem.ToString());
