@@ -85,6 +85,7 @@ namespace MGBox.Tests
             using (var box = new Box("MGPBox"))
             {
                 box.Connect();
+                // Its start-up sentence's checksum is 03, in two digits as NMEA sends it.
                 Box.Receive();
 
                 Assert.True(MainForm.WaitFor(() => MainForm.Find<Button>("btnPulse").Visible));

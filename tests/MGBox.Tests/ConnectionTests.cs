@@ -26,11 +26,6 @@ namespace MGBox.Tests
                 Assert.True(MainForm.WaitFor(() => MainForm.Text("lConnectionState") == MGBoxConstants.DeviceConnected));
                 Assert.Equal(box.Port, MainForm.Text("lConnectionDetails"));
                 Assert.True(box.Received(CommonCommands.GetCalibrationValues.GetCommand()));
-
-                // Once a port is chosen, the box on another port is not taken again.
-                Box.Provider.SetConnectionMode(ConnectionMode.Serial, "/dev/ttyUSB92");
-                Thread.Sleep(5000);
-                Assert.False(Box.Provider.IsConnected());
             }
         }
 

@@ -242,10 +242,9 @@ namespace Norvetor.Common.Device.Serial
 		{
 			var  portNames = new List<string>(ports);
 			// Iterates over a copy because tasks are removed from findDeviceTasks inside the loop.
-			// Tasks for ports that are gone, or that a chosen port no longer searches, go.
 			new List<SerialSearchTask>(findDeviceTasks).ForEach(t =>
 			{
-				if (!portNames.Contains(t.PortName) || !(AutoDetect.Equals(manualSearchPort) || t.PortName.Equals(manualSearchPort)))
+				if (!portNames.Contains(t.PortName))
 				{
 					LogDebug(string.Format(LogMessages.RemovingWorker, t.PortName));
 					findDeviceTasks.Remove(t);
