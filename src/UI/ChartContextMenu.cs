@@ -1,6 +1,6 @@
 using System;
-using System.Globalization;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
