@@ -130,7 +130,7 @@ namespace Norvetor.Common.Device
         /// Returns the firmware version of the attached device if known
         /// </summary>
         /// <returns>A firmware information object</returns>
-        internal FirmwareInformation GetFimwareInformation()
+        internal FirmwareInformation GetFirmwareInformation()
         {
             return firmwareInformation;
         }

@@ -48,7 +48,7 @@ namespace Norvetor.Common.UI
             updateInformation = new DeviceUpdateInformation(deviceType.GetAttribute<UpdatePrefixAttribute>()?.Prefix);
 
             lDeviceType.Text = deviceType.GetDescriptionFromEnum();
-            lCurVersion.Text = provider.GetFimwareInformation()?.Version()?.ToString();
+            lCurVersion.Text = provider.GetFirmwareInformation()?.Version()?.ToString();
             lNewVersion.Text = updater.GetLatestFirmwareVersion(updateInformation.FirmwareVersionStandard);
             tbChangelog.Text = updater.GetChangelog(updateInformation.FirmwareChangelogStandard);
         }

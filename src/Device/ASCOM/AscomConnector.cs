@@ -507,12 +507,8 @@ namespace Norvetor.Common.Device.ASCOM
                 // A device type reply of "NA" means no type is reported, so no event is raised.
                 if (!"NA".Equals(sensorData[DataConstants.ConnectedDeviceType]))
                 {
-                    DeviceType type;
-
-                    type = DeviceType.None;
-
                     // Check if the type of device is already set
-                    if (type.Equals(DataProvider.GetInstance().GetConnectedDeviceType()))
+                    if (DeviceType.None.Equals(DataProvider.GetInstance().GetConnectedDeviceType()))
                     {
                         DeviceTypeEventArgs args = new DeviceTypeEventArgs((DeviceType)EnumUtility.GetEnumFromDescription(sensorData[DataConstants.ConnectedDeviceType], typeof(DeviceType)));
                         EventRegistry.GetInstance().CreateEvent(args);
@@ -554,7 +550,7 @@ namespace Norvetor.Common.Device.ASCOM
             // Meteo listeners are notified only when all three scaled offsets differ from -1000000
             // and the firmware version is not "0.0"; the comparisons are exact, so a parsed value
             // near but not equal to the sentinel still counts as valid.
-            if (GetPressureOffset() != -1000000 && GetTemperatureOffset() != -1000000 && GetHumidityOffset() != -1000000 && !GetFirmwareVersion().Equals("0.0"))
+            if (GetPressureOffset() != InvalidData.InvalidValue && GetTemperatureOffset() != InvalidData.InvalidValue && GetHumidityOffset() != InvalidData.InvalidValue && !GetFirmwareVersion().Equals("0.0"))
             {
                 return true;
             }
@@ -570,7 +566,7 @@ namespace Norvetor.Common.Device.ASCOM
         {
             // A reading counts as usable only when temperature and dew point are not exactly
             // -273.15 and pressure (after the ×100 scale) is not 0.
-            if (GetTemperature() != -273.15 && GetPressure() != 0 && GetDewpoint() != -273.15)
+            if (GetTemperature() != InvalidData.InvalidTemperature && GetPressure() != InvalidData.InvalidPressure && GetDewpoint() != InvalidData.InvalidTemperature)
             {
                 return true;
             }

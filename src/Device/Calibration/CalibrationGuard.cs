@@ -133,7 +133,7 @@ namespace Norvetor.Common.Device.Calibration
             DataChangeEventArgs dataChangeEventArgs = (DataChangeEventArgs)e;
             if ("@SETFLAGS".Equals(dataChangeEventArgs.Message))
             {
-                VerifyCalibrationApplied((IDataSource)dataChangeEventArgs.Source);
+                VerifyCalibrationApplied(dataChangeEventArgs.Source);
             }
         }
 

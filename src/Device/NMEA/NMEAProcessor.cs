@@ -146,19 +146,19 @@ namespace Norvetor.Common.Device.NMEA
 
                     if (ticket.Contains(NMEA.MeteoStartUp))
                     {
-                        LogInfo(ticket.Substring("$GMS".Length));
+                        LogInfo(ticket.Substring(NMEA.QueueGMS.Length));
 
                         return;
                     }
 
-                    LogInfo(ticket.Substring("$GMS".Length));
+                    LogInfo(ticket.Substring(NMEA.QueueGMS.Length));
 
                     return;
                 }
 
                 if (ticket.IndexOf(NMEA.QueueALLEXT) == 0)
                 {
-                    LogDebug(ticket.Substring("$ALLEXT".Length));
+                    LogDebug(ticket.Substring(NMEA.QueueALLEXT.Length));
 
                     return;
                 }

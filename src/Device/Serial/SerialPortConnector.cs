@@ -93,13 +93,13 @@ namespace Norvetor.Common.Device.Serial
 		/// </summary>
 		internal static void InitializePort(ref SerialPort port)
 		{
-			port.Handshake = Handshake.None;
-			port.BaudRate = 38400;
-			port.Parity = Parity.None;
-			port.DataBits = 8;
-			port.StopBits = StopBits.One;
-			port.ReadTimeout = 1500;
-			port.DtrEnable = false;
+			port.Handshake = SerialPortProperties.SerialHandShake;
+			port.BaudRate = SerialPortProperties.SerialBaudRate;
+			port.Parity = SerialPortProperties.SerialParity;
+			port.DataBits = SerialPortProperties.SerialDataBits;
+			port.StopBits = SerialPortProperties.SerialStopBits;
+			port.ReadTimeout = SerialPortProperties.ReadTimeout;
+			port.DtrEnable = SerialPortProperties.DtrEnable;
 		}
 
 		internal override void Disconnect()

@@ -55,7 +55,7 @@ namespace Norvetor.MGBox.FirmwareUpdate
         {
             DataProvider provider = SingletonFactory<DataProvider>.GetInstance();
 
-            for (int waited = 0; DeviceType.None.Equals(provider.GetConnectedDeviceType()) || provider.GetFimwareInformation() == null; waited += PollInterval)
+            for (int waited = 0; DeviceType.None.Equals(provider.GetConnectedDeviceType()) || provider.GetFirmwareInformation() == null; waited += PollInterval)
             {
                 if (waited >= Timeout)
                 {
@@ -67,7 +67,7 @@ namespace Norvetor.MGBox.FirmwareUpdate
             }
 
             DeviceType type = provider.GetConnectedDeviceType();
-            Version current = provider.GetFimwareInformation().Version();
+            Version current = provider.GetFirmwareInformation().Version();
             DeviceUpdateInformation information = new DeviceUpdateInformation(type.GetAttribute<UpdatePrefixAttribute>().Prefix);
             string latest = SingletonFactory<Updater>.GetInstance().GetLatestFirmwareVersion(information.FirmwareVersionStandard);
 
