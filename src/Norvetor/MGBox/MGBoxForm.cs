@@ -428,9 +428,7 @@ namespace Norvetor.MGBox
 
         private void UpdateGPGGAData(DataProviderEventArgs data)
         {
-            // The event payload is cast to its concrete type, so a producer sending a different
-            // type here would throw.
-            GPGGADto gpgga = (GPGGADto)data.GPGGAData;
+            GPGGADto gpgga = data.GPGGAData;
 
             this.SetLabelText(this.lSatellites, gpgga.SatellitesUsed);
             this.SetLabelText(this.lGPSUTC, GPSTranslator.UTCTime(gpgga.UTCTime));
@@ -447,7 +445,7 @@ namespace Norvetor.MGBox
 
         private void UpdatePCALData(DataProviderEventArgs data)
         {
-            PCALDto pcal = (PCALDto)data.PCALData;
+            PCALDto pcal = data.PCALData;
             this.SetLabelText(this.lHumidityOffset, pcal.HumidityOffsetString);
             this.SetLabelText(this.lPressureOffset, pcal.PressureOffsetString);
             this.SetLabelText(this.lTemperatureOffset, pcal.TemperatureOffsetString);
@@ -463,7 +461,7 @@ namespace Norvetor.MGBox
                 return;
             }
 
-            PXDRDto pxdr = (PXDRDto)data.PXDRData;
+            PXDRDto pxdr = data.PXDRData;
 
             this.SetLabelText(this.lTemperature, pxdr.TemperatureString);
             this.SetLabelText(this.lHumidity, pxdr.HumidityString);

@@ -68,11 +68,10 @@ namespace Norvetor.MGBox
 
         private void btnASCOMConfigure_Click(object sender, EventArgs e)
         {
-            string name = AssemblyInfo.GetApplicationName();
             Type type = null;
             object objDriver;
 
-            EnumUtility.GetEnumFromString<DeviceType>(name);
+            EnumUtility.GetEnumFromString<DeviceType>(AssemblyInfo.GetApplicationName());
             type = Type.GetTypeFromProgID(AscomUtility.GetFoundDriverName());
             objDriver = Activator.CreateInstance(type);
             // Any exception thrown by the driver's setup dialog is swallowed, so a failing driver
@@ -212,9 +211,9 @@ namespace Norvetor.MGBox
                 EnableDisableControl(btnUpdateFirmware, true);
             }
 
-            // Only device type values above 2 enable GPS reboot. Nothing here disables it again
+            // Only device types after MGBox enable GPS reboot. Nothing here disables it again
             // except DeviceDisconnected.
-            if ((int)provider.GetConnectedDeviceType() > 2)
+            if (provider.GetConnectedDeviceType() > DeviceType.MGBox)
             {
                 EnableDisableControl(btnRebootGPS, true);
             }

@@ -17,16 +17,14 @@ namespace Norvetor.MGBox.AppUpdate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal AppUpdater(string updateSource)
 		{
-			Updater updater = SingletonFactory<Updater>.GetInstance();
-			updater.SetUpdateSource(updateSource);
+			SingletonFactory<Updater>.GetInstance().SetUpdateSource(updateSource);
 			SingletonFactory<EventRegistry>.GetInstance().RegisterEventConsumer(typeof(UpdaterEventArgs), UpdateEvent);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void CheckForUpdate()
 		{
-			Updater updater = SingletonFactory<Updater>.GetInstance();
-			updater.CheckForUpdate();
+			SingletonFactory<Updater>.GetInstance().CheckForUpdate();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,8 +15,7 @@ namespace Norvetor.MGBox.Calibration
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RegisterGuard()
 		{
-			CalibrationGuard guard = SingletonFactory<CalibrationGuard>.GetInstance();
-			guard.RegisterGuard(VerifyCalibrationApplied);
+			SingletonFactory<CalibrationGuard>.GetInstance().RegisterGuard(VerifyCalibrationApplied);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
