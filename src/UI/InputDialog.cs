@@ -56,7 +56,7 @@ namespace Norvetor.Common.UI
       Close();
     }
 
-    private void tbNewOffset_KeyPress(object sender, KeyPressEventArgs e)
+    private void tbInput_KeyPress(object sender, KeyPressEventArgs e)
     {
       // Control keys such as Backspace and Ctrl+V pass unfiltered, so pasted text is not limited
       // to digits.
@@ -120,7 +120,7 @@ namespace Norvetor.Common.UI
       tbInput.Name = "tbInput";
       tbInput.Size = new System.Drawing.Size(212, 20);
       tbInput.TabIndex = 3;
-      tbInput.KeyPress += new KeyPressEventHandler(tbNewOffset_KeyPress);
+      tbInput.KeyPress += new KeyPressEventHandler(tbInput_KeyPress);
 
       AcceptButton = btnApply;
       AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);

@@ -17,7 +17,7 @@ namespace Norvetor.Common.UI {
         /// <summary>
         /// The x-axis label interval in minutes for each zoom step.
         /// </summary>
-        private int[] indexNumbers = { 3, 5, 10, 20, 30, 60, 120 };
+        private int[] axisIntervals = { 3, 5, 10, 20, 30, 60, 120 };
         private decimal purgeValue;
         private System.Windows.Forms.Label rangeLabel;
         private int zoomIndex;
@@ -77,31 +77,31 @@ namespace Norvetor.Common.UI {
         /// </summary>
 		internal void GetPointText( object sender, ToolTipEventArgs e ) {
 
-            DataPoint v = new DataPoint();
+            DataPoint point;
 
             if ( e.HitTestResult.ChartElementType != System.Windows.Forms.DataVisualization.Charting.ChartElementType.DataPoint ) {
                 return;
             }
 
-            v = e.HitTestResult.Series.Points[e.HitTestResult.PointIndex];
+            point = e.HitTestResult.Series.Points[e.HitTestResult.PointIndex];
 
                 //
                 // Set the tool tip text for the series we are hovering over
                 //
 
-            if ( ((string)ChartProperties.Temperature.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            if ( (ChartProperties.Temperature.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
 
 				// XValue is stored as an OLE Automation date, so FromOADate turns it back into a
 				// clock time for the tooltip.
-				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( v.XValue ), v.YValues[0] );
+				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
-            } else if ( ((string)ChartProperties.Pressure.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            } else if ( (ChartProperties.Pressure.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
 
-				e.Text = string.Format( "{0:HH:mm}\r\n{1} hPa", DateTime.FromOADate( v.XValue ), v.YValues[0] );
+				e.Text = string.Format( "{0:HH:mm}\r\n{1} hPa", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
-            } else if ( ((string)ChartProperties.Dewpoint.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            } else if ( (ChartProperties.Dewpoint.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
 
-				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( v.XValue ), v.YValues[0] );
+				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
             }
         }
@@ -185,7 +185,7 @@ namespace Norvetor.Common.UI {
 
             series.AddDataPoint( x, y );
 
-            var chartSeries = this.Series.FindByName((string)series.Name);
+            var chartSeries = this.Series.FindByName(series.Name);
             List<ChartSeriesProperties.PointData> pointList = series.GetPointList();
             // DataBind replaces every point in the chart series with the current list, so the
             // black placeholder points from AddEmptyPoints disappear from this series once its
@@ -223,11 +223,11 @@ namespace Norvetor.Common.UI {
             // point gets none.
             int index;
 
-            index = this.Series[(string)ChartProperties.Temperature.Name].Points.AddXY(DateTime.Now.ToOADate(), 15d);
-            this.Series[(string)ChartProperties.Temperature.Name].Points[index].Color = Color.Black;
+            index = this.Series[ChartProperties.Temperature.Name].Points.AddXY(DateTime.Now.ToOADate(), 15d);
+            this.Series[ChartProperties.Temperature.Name].Points[index].Color = Color.Black;
 
-            index = this.Series[(string)ChartProperties.Pressure.Name].Points.AddXY(DateTime.Now.ToOADate(), 1013d);
-            this.Series[(string)ChartProperties.Pressure.Name].Points[index].Color = Color.Black;
+            index = this.Series[ChartProperties.Pressure.Name].Points.AddXY(DateTime.Now.ToOADate(), 1013d);
+            this.Series[ChartProperties.Pressure.Name].Points[index].Color = Color.Black;
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace Norvetor.Common.UI {
         /// </summary>
 		private void ClearPoints( ChartSeriesProperties properties ) {
 			properties.ClearDataPoints();
-			this.Series.FindByName( (string)properties.Name ).Points.Clear();
+			this.Series.FindByName( properties.Name ).Points.Clear();
 		}
 
         /// <summary>
@@ -277,12 +277,12 @@ namespace Norvetor.Common.UI {
 
 			var series = new Series();
 
-			series.Name = (string)properties.Name;
+			series.Name = properties.Name;
 			series.BorderWidth = 2;
 			// Looks up the area by name, so SetupChartArea must run before this.
-			series.ChartArea = this.ChartAreas[(string)ChartProperties.ChartAreaName].Name;
+			series.ChartArea = this.ChartAreas[ChartProperties.ChartAreaName].Name;
 			series.ChartType = SeriesChartType.Line;
-			series.Legend = (string)properties.LegendName;
+			series.Legend = properties.LegendName;
 			series.YAxisType = properties.AxisType;
 			series.XValueType = ChartValueType.Time;
 			series.Palette = ChartProperties.ColorPalette;
@@ -305,8 +305,8 @@ namespace Norvetor.Common.UI {
 		private void MouseMoveEvent( object sender, MouseEventArgs e ) {
 
 			var chart = (Chart)sender;
-			var result = (HitTestResult)chart.HitTest( e.X, e.Y );
-			var chartArea = (ChartArea)chart.ChartAreas[0];
+			var result = chart.HitTest( e.X, e.Y );
+			var chartArea = chart.ChartAreas[0];
 
             switch(result.ChartElementType) {
             case System.Windows.Forms.DataVisualization.Charting.ChartElementType.Nothing:
@@ -383,7 +383,7 @@ namespace Norvetor.Common.UI {
         /// </summary>
         private void PXDRDataChanged(EventArgs e) {
 
-			PXDRDto data = (PXDRDto)((DataProviderEventArgs)e).PXDRData;
+			PXDRDto data = ((DataProviderEventArgs)e).PXDRData;
 
             // Only the PXDR reading message drives the chart; every other provider message is
             // dropped after the cast, so the cast runs even for messages that are ignored.
@@ -464,24 +464,24 @@ namespace Norvetor.Common.UI {
             } else {
 
                 System.DateTime maxTime = DateTime.Now.AddSeconds(ChartProperties.ChartRightBuffer);
-                this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Maximum = maxTime.ToOADate();
+                this.ChartAreas[ChartProperties.ChartAreaName].AxisX.Maximum = maxTime.ToOADate();
 
                 // The left edge is now minus the current zoom span in seconds, and the right edge
                 // is now plus ChartRightBuffer seconds, so the window trails the clock.
                 System.DateTime minTime = DateTime.Now.AddSeconds(-this.zoomValues[zoomIndex]);
-                this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Minimum = minTime.ToOADate();
+                this.ChartAreas[ChartProperties.ChartAreaName].AxisX.Minimum = minTime.ToOADate();
 
-                this.ChartAreas[(string)ChartProperties.ChartAreaName].RecalculateAxesScale();
+                this.ChartAreas[ChartProperties.ChartAreaName].RecalculateAxesScale();
             }
         }
 
         private void SetChartZoom() {
 
-            // indexNumbers and zoomValues are read at the same zoomIndex, so both arrays must have
+            // axisIntervals and zoomValues are read at the same zoomIndex, so both arrays must have
             // the same length.
-            this.ChartAreas[(string)ChartProperties.ChartAreaName].AxisX.Interval = this.indexNumbers[zoomIndex];
+            this.ChartAreas[ChartProperties.ChartAreaName].AxisX.Interval = this.axisIntervals[zoomIndex];
             this.SetChartXAxisMaximumMinimum();
-            this.ChartAreas[(string)ChartProperties.ChartAreaName].RecalculateAxesScale();
+            this.ChartAreas[ChartProperties.ChartAreaName].RecalculateAxesScale();
             this.Update();
             this.SetChartRangeLabel();
         }
@@ -491,7 +491,7 @@ namespace Norvetor.Common.UI {
         /// </summary>
 		private void SetupChartArea() {
 			var ca = new System.Windows.Forms.DataVisualization.Charting.ChartArea();
-			ca.Name = (string)ChartProperties.ChartAreaName;
+			ca.Name = ChartProperties.ChartAreaName;
 			ca.Position.X = 1f;
 			ca.Position.Y = 1f;
 			ca.Position.Width = 98f;
@@ -501,10 +501,10 @@ namespace Norvetor.Common.UI {
 			//
 			// Configure X Axis
 			//
-            ca.AxisX.Interval = 3d;
-            ca.AxisX.IntervalType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Minutes;
+            ca.AxisX.Interval = ChartProperties.XAxisInterval;
+            ca.AxisX.IntervalType = ChartProperties.XAxisIntervalType;
             ca.AxisX.Name = "AxisX";
-            ca.AxisX.LabelStyle.Format = "HH:mm";
+            ca.AxisX.LabelStyle.Format = ChartProperties.ChartXAxisLabelStyle;
             ca.AxisX.MajorGrid.LineWidth = 0;
             ca.AxisX.IsStartedFromZero = false;
             // These are only starting bounds; SetChartXAxisMaximumMinimum later replaces them
@@ -564,9 +564,9 @@ namespace Norvetor.Common.UI {
         /// Sets up the legends. 
         /// </summary>
 		private void SetupChartLegends() {
-			this.Legends.Add( CreateChartLegend( (string)ChartProperties.Temperature.LegendName, 35f ) );
-			this.Legends.Add( CreateChartLegend( (string)ChartProperties.Pressure.LegendName, 35f ) );
-			this.Legends.Add( CreateChartLegend( (string)ChartProperties.Dewpoint.LegendName, 40f ) );
+			this.Legends.Add( CreateChartLegend( ChartProperties.Temperature.LegendName, 35f ) );
+			this.Legends.Add( CreateChartLegend( ChartProperties.Pressure.LegendName, 35f ) );
+			this.Legends.Add( CreateChartLegend( ChartProperties.Dewpoint.LegendName, 40f ) );
 		}
 
         /// <summary>
