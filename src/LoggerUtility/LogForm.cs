@@ -97,11 +97,11 @@ namespace Norvetor.Common.LoggerUtility
       for (int index = 0; index < allScreens.Length; ++index)
       {
         Screen screen = allScreens[index];
-        System.Drawing.Rectangle rectangle1 = new System.Drawing.Rectangle(form.Left, form.Top, form.Width, form.Height);
+        System.Drawing.Rectangle formBounds = new System.Drawing.Rectangle(form.Left, form.Top, form.Width, form.Height);
         System.Drawing.Rectangle workingArea = screen.WorkingArea;
         // Only a window that fits fully inside a single screen counts as on screen. A window
         // spanning two monitors returns false.
-        if (workingArea.Contains(rectangle1))
+        if (workingArea.Contains(formBounds))
           return true;
       }
       return false;
@@ -116,40 +116,40 @@ namespace Norvetor.Common.LoggerUtility
         return;
       e.DrawBackground();
       Graphics graphics = e.Graphics;
-      LogItem obj = (LogItem) ((ListBox) sender).Items[e.Index];
+      LogItem item = (LogItem) ((ListBox) sender).Items[e.Index];
       // Notice entries are drawn bold, while Warning and Error entries take their colours from
       // settings.
-      if (obj.Severity == LogSeverity.Notice)
+      if (item.Severity == LogSeverity.Notice)
       {
         graphics.DrawString(
-          obj.LogText,
+          item.LogText,
           new Font(e.Font.FontFamily, e.Font.Size, FontStyle.Bold),
           new SolidBrush(SystemColors.ControlLight),
-          new PointF((float) e.Bounds.X, (float) e.Bounds.Y));
+          new PointF(e.Bounds.X, e.Bounds.Y));
       }
-      else if (obj.Severity == LogSeverity.Warning)
+      else if (item.Severity == LogSeverity.Warning)
       {
         graphics.DrawString(
-          obj.LogText,
+          item.LogText,
           e.Font,
           new SolidBrush(Settings.Default.logWarningColor),
-          new PointF((float) e.Bounds.X, (float) e.Bounds.Y));
+          new PointF(e.Bounds.X, e.Bounds.Y));
       }
-      else if (obj.Severity == LogSeverity.Error)
+      else if (item.Severity == LogSeverity.Error)
       {
         graphics.DrawString(
-          obj.LogText,
+          item.LogText,
           e.Font,
           new SolidBrush(Settings.Default.logErrorColor),
-          new PointF((float) e.Bounds.X, (float) e.Bounds.Y));
+          new PointF(e.Bounds.X, e.Bounds.Y));
       }
       else
       {
         graphics.DrawString(
-          obj.LogText,
+          item.LogText,
           e.Font,
           new SolidBrush(SystemColors.ControlLight),
-          new PointF((float) e.Bounds.X, (float) e.Bounds.Y));
+          new PointF(e.Bounds.X, e.Bounds.Y));
       }
       e.DrawFocusRectangle();
     }
@@ -158,15 +158,15 @@ namespace Norvetor.Common.LoggerUtility
       object sender,
       MeasureItemEventArgs e)
     {
-      int num = 0;
+      int padding = 0;
       // The thresholds step up once: from 11.75 the padding is 2, and from 14.25 it rises to 3.
       if (Settings.Default.logFontSize >= 11.75)
-        num = 2;
+        padding = 2;
       if (Settings.Default.logFontSize >= 14.25)
-        num = 3;
+        padding = 3;
       // The row height is the font size truncated to an integer plus 7, plus extra padding for
       // large fonts. For example, size 12 gives 12+7+2=21 and size 15 gives 15+7+3=25.
-      e.ItemHeight = (int) Settings.Default.logFontSize + 7 + num;
+      e.ItemHeight = (int) Settings.Default.logFontSize + 7 + padding;
     }
 
     private void lbLog_MouseWheel(
@@ -176,13 +176,13 @@ namespace Norvetor.Common.LoggerUtility
       if (!ModifierKeys.HasFlag(Keys.Control))
         return;
       ((HandledMouseEventArgs) e).Handled = true;
-      float num = 0.5f;
+      float step = 0.5f;
       // A zero delta counts as zoom in. Zooming out stops when the next 0.5 step would reach 0, so
       // the font size stays positive.
       if (((HandledMouseEventArgs) e).Delta >= 0)
-        Settings.Default.logFontSize = Settings.Default.logFontSize + num;
-      else if (Settings.Default.logFontSize - num > 0f)
-        Settings.Default.logFontSize = Settings.Default.logFontSize - num;
+        Settings.Default.logFontSize = Settings.Default.logFontSize + step;
+      else if (Settings.Default.logFontSize - step > 0f)
+        Settings.Default.logFontSize = Settings.Default.logFontSize - step;
       Font font = this.lbLog.Font;
       this.lbLog.Font = new Font(this.lbLog.Font.FontFamily, Settings.Default.logFontSize);
       font.Dispose();
@@ -224,7 +224,7 @@ namespace Norvetor.Common.LoggerUtility
       // The saved bounds are reused only when the whole window lies inside one screen's working
       // area and the saved location has a positive X or Y. A location of (0,0) counts as never
       // saved.
-      if (this.IsOnScreen((System.Windows.Forms.Form) this))
+      if (this.IsOnScreen(this))
       {
         System.Drawing.Point location = this.Location;
         if (location.X > 0 || location.Y > 0)
@@ -308,7 +308,7 @@ namespace Norvetor.Common.LoggerUtility
 
       internal void ReplaceItem()
       {
-        this.form.ReplaceLogLine((LogItem) this.args.Item);
+        this.form.ReplaceLogLine(this.args.Item);
       }
     }
 
@@ -322,7 +322,7 @@ namespace Norvetor.Common.LoggerUtility
     {
       // A replaced line always goes into slot 0, the newest entry, because the list is ordered
       // newest first.
-      this.lbLog.Items[0] = (object) li;
+      this.lbLog.Items[0] = li;
       this.lbLog.Invalidate(this.lbLog.GetItemRectangle(0));
     }
 

@@ -592,7 +592,7 @@ namespace Norvetor.Common.LoggerUtility
 
 
             // Every entry is also echoed to standard output as it is created.
-            Console.WriteLine(String.Format("{0}", newItem.LogText));
+            Console.WriteLine(newItem.LogText);
         }
 
 
@@ -649,7 +649,7 @@ namespace Norvetor.Common.LoggerUtility
                         // Except works by item equality and also removes duplicates. The list is
                         // rebuilt from the entries that were just collected, so entries inserted
                         // meanwhile are kept.
-                        logItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Except(logItems, newEntries));
+                        logItems = logItems.Except(newEntries).ToList();
                     }
                 }
 

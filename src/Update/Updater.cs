@@ -249,7 +249,7 @@ namespace Norvetor.Common.Update
             string value;
             if (updateInformation == null || updateInformation.Count == 0)
             {
-                DownloadXML();
+                DownloadUpdateInformation();
             }
 
             if (updateInformation != null)
@@ -292,7 +292,7 @@ namespace Norvetor.Common.Update
             DownloadFile();
         }
 
-        private void DownloadXML()
+        private void DownloadUpdateInformation()
         {
             using (WebClient wbClient = new WebClient())
             {

@@ -31,7 +31,7 @@ namespace Norvetor.Common.Utilities
         internal static bool AscomConnectionAllowed(DeviceType device)
         {
             // Short-circuits, so the driver lookup is skipped when the platform version fails.
-            return IsMinimAscomVersionMet() && MGBoxAscomDriverPresent(device);
+            return IsMinimumAscomVersionMet() && MGBoxAscomDriverPresent(device);
         }
 
         private static bool CheckInstalledAscomVersion()
@@ -147,7 +147,7 @@ namespace Norvetor.Common.Utilities
             return productVersion;
         }
 
-        private static bool IsMinimAscomVersionMet()
+        private static bool IsMinimumAscomVersionMet()
         {
             // The flag is set before checking, so a thrown check is never retried.
             if (!checkedAscomVersion)
@@ -160,14 +160,14 @@ namespace Norvetor.Common.Utilities
             return minimumVersionMet;
         }
 
-        private static void LogDebug(object message)
+        private static void LogDebug(string message)
         {
-            Logger.LogDebug((string)message, LogCategory.Ascom);
+            Logger.LogDebug(message, LogCategory.Ascom);
         }
 
-        private static void LogNotice(object message)
+        private static void LogNotice(string message)
         {
-            Logger.LogNotice((string)message, LogCategory.Ascom);
+            Logger.LogNotice(message, LogCategory.Ascom);
         }
 
         public static string GetFoundDriverName()

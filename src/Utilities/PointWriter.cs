@@ -84,7 +84,7 @@ namespace Norvetor.Common.Utilities
         /// <param name="e"></param>
         private void PXDRDataChanged(EventArgs e)
         {
-            PXDRDto stdi;
+            PXDRDto pxdr;
 
             // Events keep arriving while export is off; they are simply ignored.
             if (doExport)
@@ -93,11 +93,11 @@ namespace Norvetor.Common.Utilities
                 // file with only its header.
                 CreateFileIfNeeded();
 
-                stdi = ((DataProviderEventArgs)e).PXDRData;
+                pxdr = ((DataProviderEventArgs)e).PXDRData;
 
                 if (DataProviderChangeEvents.NewPXDRDataAvailable.Equals(((DataProviderEventArgs)e).Message))
                 {
-                    string acr = DateTime.Now.ToString("HH:mm:ss'.'fff");
+                    string time = DateTime.Now.ToString("HH:mm:ss'.'fff");
 
                     try
                     {
@@ -105,7 +105,7 @@ namespace Norvetor.Common.Utilities
                         {
                             // Pressure is divided by 100 before writing, e.g. 101325 is written as
                             // 1013.25.
-                            writer.WriteLine(string.Format("{0},{1},{2},{3},{4}", acr, stdi.Temperature, stdi.Pressure / 100.0, stdi.Dewpoint, stdi.Humidity));
+                            writer.WriteLine(string.Format("{0},{1},{2},{3},{4}", time, pxdr.Temperature, pxdr.Pressure / 100.0, pxdr.Dewpoint, pxdr.Humidity));
                         }
                     }
                     catch
