@@ -12,7 +12,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J7 and J9: offsets entered on the main window, and Pulse, reach the box stand-in.
+    /// Offsets entered on the main window, and Pulse, reach the box stand-in.
     /// </summary>
     public class CalibrationTests
     {

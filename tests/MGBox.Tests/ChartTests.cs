@@ -15,7 +15,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J8: readings raised as provider events, as DataProvider raises them, reach the main
+    /// Readings raised as provider events, as DataProvider raises them, reach the main
     /// window's chart.
     /// </summary>
     public class ChartTests

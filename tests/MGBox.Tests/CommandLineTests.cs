@@ -13,7 +13,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J2 and J17: commands named on the command line, and the ASCOM source without its platform.
+    /// Commands named on the command line, and the ASCOM source without its platform.
     /// </summary>
     public class CommandLineTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J3: the program finds the box stand-in, shows the connection, asks for the device type until
+    /// The program finds the box stand-in, shows the connection, asks for the device type until
     /// it is known, and goes back to waiting when the port goes away.
     /// </summary>
     public class ConnectionTests

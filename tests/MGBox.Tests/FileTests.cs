@@ -12,7 +12,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J12 to J14: each PXDR reading the provider raises is written by the main window's writers.
+    /// Each PXDR reading the provider raises is written by the main window's writers.
     /// </summary>
     public class FileTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J16: the firmware check on connection, the firmware dialog, and the firmware updater.
+    /// The firmware check on connection, the firmware dialog, and the firmware updater.
     /// </summary>
     public class FirmwareTests
     {

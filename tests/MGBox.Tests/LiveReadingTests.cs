@@ -13,7 +13,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J4 to J6: what the box stand-in sends reaches the main window's labels and the satellites
+    /// What the box stand-in sends reaches the main window's labels and the satellites
     /// dialog.
     /// </summary>
     public class LiveReadingTests

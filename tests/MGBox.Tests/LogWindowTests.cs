@@ -9,7 +9,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J10: the log window lists new entries while it is shown, Debug ones only with its box ticked.
+    /// The log window lists new entries while it is shown, Debug ones only with its box ticked.
     /// </summary>
     public class LogWindowTests
     {

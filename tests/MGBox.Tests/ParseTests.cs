@@ -9,8 +9,8 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J4 and J5 rest on the NMEAProcessor: a sentence whose checksum does not match raises no
-    /// provider event.
+    /// The live readings rest on the NMEAProcessor: a sentence whose checksum does not match
+    /// raises no provider event.
     /// </summary>
     public class ParseTests
     {

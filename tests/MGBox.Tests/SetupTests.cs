@@ -10,7 +10,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J11: the Setup dialog, opened with the main window's Setup button.
+    /// The Setup dialog, opened with the main window's Setup button.
     /// </summary>
     public class SetupTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J1: the main window at start, and the log housekeeping that precedes it.
+    /// The main window at start, and the log housekeeping that precedes it.
     /// </summary>
     public class StartTests
     {

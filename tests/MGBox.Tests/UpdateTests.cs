@@ -15,7 +15,7 @@ using Xunit;
 namespace MGBox.Tests
 {
     /// <summary>
-    /// J15 and J16: application and firmware updates against the update-server stand-in.
+    /// Application and firmware updates against the update-server stand-in.
     /// </summary>
     public class UpdateTests
     {
