@@ -89,17 +89,17 @@ namespace Norvetor.Common.UI {
                 // Set the tool tip text for the series we are hovering over
                 //
 
-            if ( (ChartProperties.Temperature.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            if ( ChartProperties.Temperature.Name.Equals( e.HitTestResult.Series.Name ) == true ) {
 
 				// XValue is stored as an OLE Automation date, so FromOADate turns it back into a
 				// clock time for the tooltip.
 				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
-            } else if ( (ChartProperties.Pressure.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            } else if ( ChartProperties.Pressure.Name.Equals( e.HitTestResult.Series.Name ) == true ) {
 
 				e.Text = string.Format( "{0:HH:mm}\r\n{1} hPa", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
-            } else if ( (ChartProperties.Dewpoint.Name).Equals( e.HitTestResult.Series.Name ) == true ) {
+            } else if ( ChartProperties.Dewpoint.Name.Equals( e.HitTestResult.Series.Name ) == true ) {
 
 				e.Text = string.Format( "{0:HH:mm}\r\n{1:#0.0} °C", DateTime.FromOADate( point.XValue ), point.YValues[0] );
 
